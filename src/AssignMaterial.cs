@@ -22,7 +22,7 @@ public class AssignMaterial : MonoBehaviour {
 	IEnumerator Load()
 	{
 		
-		WWW www = new WWW("file:///" + Application.persistentDataPath + "/car" + k + ".jpg");
+		WWW www = new WWW("file:///" + Application.persistentDataPath + "/Car" + k + ".jpg");
 		
 		yield return www;
 		if (www.isDone)

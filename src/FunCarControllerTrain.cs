@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityStandardAssets.Utility;
-using UnityStandardAssets.Vehicles.Car;
 using UnityStandardAssets.CrossPlatformInput;
 using UnityEngine.UI;
 
@@ -647,7 +645,7 @@ public class FunCarControllerTrain : MonoBehaviour
                     if (transform.position.y > 20f)
                     {
                         rbody.velocity = new Vector3(rbody.velocity.x, rbody.velocity.y , rbody.velocity.z) + transform.up * 40f;
-                        rbody.AddForce(Vector3.Normalize(transform.position - GameManager.Instance.Ball.transform.position) * -80, ForceMode.VelocityChange);
+                        rbody.AddForce(Vector3.Normalize(transform.position - TrainingManager.Instance.Ball.transform.position) * -80, ForceMode.VelocityChange);
                         rbody.AddForce(Physics.gravity * rbody.mass * -1);
                     }
                     else if (Second_jump == true)

@@ -7,6 +7,7 @@ public class MainMenu_CarTexture : MonoBehaviour {
 	public int imgNum;
 	void OnEnable()
 	{
+		Load ();
 	}
 	
 	void Load()

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using GooglePlayGames.BasicApi;
 using GooglePlayGames;
 using UnityEngine;
-using GooglePlayGames.BasicApi.Multiplayer;
 
 
 /// <summary>

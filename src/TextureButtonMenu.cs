@@ -1,5 +1,4 @@
 using ObvaTro;
-using MiniJSON;
 using UnityEngine;
 using UnityEngine.UI;
 

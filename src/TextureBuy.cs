@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using MiniJSON;
 using ObvaTro;
 using System.Collections.Generic;
 

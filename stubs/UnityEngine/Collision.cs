@@ -1,0 +1,18 @@
+// Stand-in for UnityEngine.Collision and ContactPoint: filled in by the host when it reports a contact.
+namespace UnityEngine
+{
+	public struct ContactPoint
+	{
+		public Vector3 point;
+		public Vector3 normal;
+	}
+
+	public class Collision
+	{
+		public GameObject gameObject;
+		public Transform transform;
+		public Collider collider;
+		public Rigidbody rigidbody;
+		public ContactPoint[] contacts = new ContactPoint[0];
+	}
+}
