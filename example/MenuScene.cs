@@ -176,7 +176,8 @@ public static class MenuScene
     /// The menu's own lines: login ID (a saved login), offline | online (the device), backend down | up,
     /// editor (the platform), open | close OBJECT (a button), loadmaterials (enables AssignMaterial),
     /// region CODE PLAYERS [ROOM COUNT]... (seeds the cloud), room NAME [PING]... (this client master of
-    /// a room, with a remote player per ping), net (prints the connection).
+    /// a room, with a remote player per ping), net (prints the connection), picker STATUS (how the
+    /// player answers the saved-game picker, e.g. UserClosedUI).
     /// </summary>
     public static bool Command(string[] words)
     {
@@ -194,6 +195,7 @@ public static class MenuScene
                     return false;
                 go.SetActive(words[0] == "open");
                 break;
+            case "picker": GooglePlayGames.PlayGamesPlatform.SelectUIAnswer = (GooglePlayGames.BasicApi.SavedGame.SelectUIStatus)System.Enum.Parse(typeof(GooglePlayGames.BasicApi.SavedGame.SelectUIStatus), words[1], true); break;
             case "loadmaterials": Host.Find("NetMan").GetComponent<AssignMaterial>().enabled = true; break;
             case "region":
                 var rooms = new (string, int)[(words.Length - 3) / 2];
