@@ -15,7 +15,6 @@ namespace UnityEngine
 
 		readonly string url;
 		readonly Task request;
-		readonly int startFrame = Time.frame;
 		volatile bool done;
 		byte[] data = new byte[0];
 
@@ -33,12 +32,10 @@ namespace UnityEngine
 			}
 		}
 
-		// A request never completes in the frame that made it. A later frame waiting on it holds
-		// until it completes (at most 10 s), so runs do not depend on how fast frames are stepped.
+		// A frame waiting on the request holds until it completes (at most 10 s), so runs do not
+		// depend on how fast frames are stepped.
 		public override bool keepWaiting {
 			get {
-				if (Time.frame == startFrame)
-					return true;
 				if (!done)
 					request.Wait (TimeSpan.FromSeconds (10));
 				return !done;
