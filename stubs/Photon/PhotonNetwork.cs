@@ -28,7 +28,6 @@ public class PhotonStream
 	}
 
 	public bool isWriting { get; private set; }
-	public bool isReading { get { return !isWriting; } }
 	public int Count { get { return data.Count; } }
 
 	public void SendNext (object obj)
@@ -56,7 +55,6 @@ public class PhotonStream
 
 public struct PhotonMessageInfo
 {
-	readonly int timeInt;
 	public readonly PhotonPlayer sender;
 	public readonly PhotonView photonView;
 
@@ -64,10 +62,7 @@ public struct PhotonMessageInfo
 	{
 		this.sender = sender;
 		photonView = view;
-		timeInt = PhotonNetwork.ServerTimestamp;
 	}
-
-	public double timestamp { get { return timeInt / 1000.0; } }
 }
 
 public static class PhotonNetwork
@@ -85,7 +80,6 @@ public static class PhotonNetwork
 
 	public static bool isMasterClient { get { return offlineMode || (room != null && room.masterClientId == player.ID); } }
 
-	public static ConnectionState connectionState { get { return PhotonCloud.state; } }
 	public static bool connected { get { return offlineMode || PhotonCloud.state == ConnectionState.Connected; } }
 	public static bool connectedAndReady { get { return connected; } }
 
@@ -178,10 +172,5 @@ public static class PhotonNetwork
 		{
 			UnityEngine.Object.Destroy (targetView.gameObject);
 		}
-	}
-
-	public static void Destroy (GameObject targetGo)
-	{
-		UnityEngine.Object.Destroy (targetGo);
 	}
 }

@@ -19,8 +19,6 @@ public class PhotonView : MonoBehaviour
 
 	public PhotonPlayer owner { get { return PhotonPlayer.Find (ownerId); } }
 
-	public bool isSceneView { get { return viewID / 1000 == 0; } }
-
 	// An object whose owner is not in the room (a scene object, or one left behind) is the master's.
 	public bool isMine
 	{

@@ -12,28 +12,24 @@ namespace UnityEngine
 	[AttributeUsage (AttributeTargets.Field, AllowMultiple = true)]
 	public class HeaderAttribute : Attribute
 	{
-		public readonly string header;
-		public HeaderAttribute (string header) { this.header = header; }
+		public HeaderAttribute (string header) { }
 	}
 
 	[AttributeUsage (AttributeTargets.Field)]
 	public class TooltipAttribute : Attribute
 	{
-		public readonly string tooltip;
-		public TooltipAttribute (string tooltip) { this.tooltip = tooltip; }
+		public TooltipAttribute (string tooltip) { }
 	}
 
 	[AttributeUsage (AttributeTargets.Field)]
 	public class RangeAttribute : Attribute
 	{
-		public readonly float min, max;
-		public RangeAttribute (float min, float max) { this.min = min; this.max = max; }
+		public RangeAttribute (float min, float max) { }
 	}
 
 	[AttributeUsage (AttributeTargets.Field, AllowMultiple = true)]
 	public class ContextMenuItemAttribute : Attribute
 	{
-		public readonly string name, function;
-		public ContextMenuItemAttribute (string name, string function) { this.name = name; this.function = function; }
+		public ContextMenuItemAttribute (string name, string function) { }
 	}
 }

@@ -16,7 +16,6 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
 
 		bool m_Playing;
 		float m_End;

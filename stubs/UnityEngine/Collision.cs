@@ -3,7 +3,6 @@ namespace UnityEngine
 {
 	public struct ContactPoint
 	{
-		public Vector3 point;
 		public Vector3 normal;
 	}
 
@@ -11,8 +10,6 @@ namespace UnityEngine
 	{
 		public GameObject gameObject;
 		public Transform transform;
-		public Collider collider;
-		public Rigidbody rigidbody;
 		public ContactPoint[] contacts = new ContactPoint[0];
 	}
 }

@@ -38,9 +38,5 @@ namespace UnityEngine
 		public byte r, g, b, a;
 
 		public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-
-		public static implicit operator Color32(Color c) { return new Color32(To(c.r), To(c.g), To(c.b), To(c.a)); }
-
-		static byte To(float f) { return (byte)Math.Round(Mathf.Clamp01(f) * 255f); }
 	}
 }

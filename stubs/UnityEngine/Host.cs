@@ -116,8 +116,8 @@ namespace UnityEngine
 			if (!trigger) {
 				Vector3 at = other.transform.position;
 				arg = new Collision {
-					gameObject = other, transform = other.transform, collider = otherCollider,
-					contacts = new[] { new ContactPoint { normal = (to.transform.position - at).normalized, point = at } }
+					gameObject = other, transform = other.transform,
+					contacts = new[] { new ContactPoint { normal = (to.transform.position - at).normalized } }
 				};
 			}
 			foreach (Component c in to.components.ToArray()) {

@@ -20,14 +20,6 @@ namespace UnityEngine
 			m_Colors = new Dictionary<string, Color>(source.m_Colors);
 		}
 
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-
 		public void SetColor(string name, Color value) { m_Colors[name] = value; }
-
-		public Color GetColor(string name)
-		{
-			Color c;
-			return m_Colors.TryGetValue(name, out c) ? c : Color.white;
-		}
 	}
 }

@@ -3,7 +3,6 @@ namespace UnityEngine
 {
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		// Set by the host: whether any camera sees the renderer.
 		public bool isVisible { get; set; } = true;
 

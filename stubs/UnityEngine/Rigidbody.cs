@@ -30,7 +30,6 @@ namespace UnityEngine
 		}
 
 		public void Sleep() { m_Sleeping = true; }
-		public void WakeUp() { m_Sleeping = false; }
 		public bool IsSleeping() { return m_Sleeping; }
 
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)

@@ -4,12 +4,11 @@ namespace UnityEngine
 	public class Texture : Object
 	{
 		public int width { get; protected set; }
-		public int height { get; protected set; }
 	}
 
 	public class Texture2D : Texture
 	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height) { this.width = width; }
 
 		/// True for PNG or JPEG bytes, taking the image's size; false (size unchanged) otherwise.
 		public bool LoadImage(byte[] data)
@@ -19,7 +18,6 @@ namespace UnityEngine
 			if (data[0] == 0x89 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G')
 			{
 				width = Big(data, 16, 4);
-				height = Big(data, 20, 4);
 				return true;
 			}
 			if (data[0] != 0xFF || data[1] != 0xD8)
@@ -32,7 +30,6 @@ namespace UnityEngine
 				byte m = data[i + 1];
 				if (m >= 0xC0 && m <= 0xCF && m != 0xC4 && m != 0xC8 && m != 0xCC)
 				{
-					height = Big(data, i + 5, 2);
 					width = Big(data, i + 7, 2);
 					return true;
 				}
@@ -52,7 +49,6 @@ namespace UnityEngine
 
 	public class Sprite : Object
 	{
-		public Sprite() { }
 		public Sprite(string name) { this.name = name; }
 	}
 }
