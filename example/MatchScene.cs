@@ -245,13 +245,11 @@ public static class MatchScene
         ParticleSystem small = Make("SmallBoost", car.transform, Vector3.zero).AddComponent<ParticleSystem>();
         FunCarController fcc = car.AddComponent<FunCarController>();
         fcc.enabled = false;
-        fcc.vehicleBody = body;
         fcc.wheelLeftFront = wheels[0];
         fcc.wheelRightFront = wheels[1];
         fcc.wheelLeftBack = wheels[2];
         fcc.wheelRightBack = wheels[3];
         fcc.tirePhysicsMat = new PhysicMaterial();
-        fcc.bodyPhysicsMat = new PhysicMaterial();
         fcc.boostParticals = new[] { big };
         fcc.SmallBoostParticals = new[] { small };
         fcc.SkidSmoke = new[] { Make("SkidSmoke", car.transform, Vector3.zero).AddComponent<ParticleSystem>() };

@@ -10,7 +10,6 @@ using UnityEngine.UI;
 public class FunCarController : MonoBehaviour
 {
     [Header("Meshes")]
-    public GameObject vehicleBody;
     public GameObject wheelLeftFront;
     public GameObject wheelRightFront;
     public GameObject wheelLeftBack;
@@ -18,7 +17,6 @@ public class FunCarController : MonoBehaviour
 
     [Header("Physics Materials")]
     public PhysicMaterial tirePhysicsMat;
-    public PhysicMaterial bodyPhysicsMat;
 
     private Rigidbody rbody;
     private GameObject colLB, colLF, colRB, colRF;
@@ -45,9 +43,6 @@ public class FunCarController : MonoBehaviour
     public float tireGrip = 100;
     [Range(0, 10)]
     public float wheelHangDistance = 1f;
-    public Vector3 suspensionLengths = new Vector3(0.4f, 0, 0.4f);
-    [Range(0, 100)]
-    public float suspensionTension = 15f;
 
     public bool autoCorrectRot = true;
 
@@ -55,7 +50,6 @@ public class FunCarController : MonoBehaviour
     private float airTime, boundSize = 1, unstableTime;
     [HideInInspector]
     public bool speedboostON = false;
-    private float speedboostStrength = 0.5f;
 
     private ConstantForce cf;
     [HideInInspector]
@@ -249,7 +243,6 @@ public class FunCarController : MonoBehaviour
     bool Can_land;
     public ParticleSystem[] SkidSmoke;
     public bool Smokepartical;
-    private bool notapply;
 
     void FixedUpdate()
     {
