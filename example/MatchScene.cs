@@ -29,6 +29,9 @@ public static class MatchScene
             string profile = AesEncryptor.Decrypt(PlayerPrefs.GetString("GameData", AesEncryptor.Encrypt("Nobbie,0,0,0,0,0,0,0,0")));
             PhotonNetwork.player.SelectedTextureOfTheCar = (int.Parse(profile.Split(',')[1]) * 5 + 1).ToString();
         }
+        // The menu saves a language (EN when none was picked) before any match.
+        if (!PlayerPrefs.HasKey("SLanguageL"))
+            PlayerPrefs.SetString("SLanguageL", "EN");
         RegisterPrefabs();
 
         GameObject cam = Make("MainCamera", null, new Vector3(0, 5, 220));
@@ -298,7 +301,9 @@ public static class MatchScene
             bool purple = w[3] == "purple" || w[3] == "blue";
             PhotonPlayer p = PhotonCloud.AddRemotePlayer(w[2], new Hashtable { { "team", (byte)(purple ? PunTeams.Team.blue : PunTeams.Team.red) } });
             Transform spawn = Host.Find((purple ? "PurpleSpawn" : "OrangeSpawn") + ((p.ID - 1) % 3)).transform;
-            PhotonCloud.InstantiateRemote("Car" + (w.Length > 4 ? w[4] : "0"), p, spawn.position, spawn.rotation);
+            GameObject car = PhotonCloud.InstantiateRemote("Car" + (w.Length > 4 ? w[4] : "0"), p, spawn.position, spawn.rotation);
+            // Their client streams its car from the spawn point on.
+            PhotonCloud.ReceiveStream(car.GetComponent<PhotonView>(), p, spawn.position, spawn.rotation, Vector3.zero, Vector3.zero);
         }
         else if (w[0] == "remote" && w[1] == "ready")
         {

@@ -64,7 +64,8 @@ public static class Program
 			try {
 				Run (w);
 			} catch (Exception e) {
-				Console.Out.WriteLine ("Error: " + (e is IndexOutOfRangeException ? "missing argument" : (e is TargetInvocationException && e.InnerException != null ? e.InnerException : e).Message));
+				Exception x = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
+				Console.Out.WriteLine ("Error: " + (x is IndexOutOfRangeException ? "missing argument" : x.Message));
 			}
 		}
 		return 0;

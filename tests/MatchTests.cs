@@ -27,7 +27,6 @@ public class MatchTests : TestBase
     // The scene is built; the lines given run before its first frame (remote players join then).
     static void Load(params string[] lines)
     {
-        PlayerPrefs.SetString("SLanguageL", "EN");
         SceneManager.LoadScene("match");
         foreach (string l in lines)
             Line(l);
@@ -150,16 +149,19 @@ public class MatchTests : TestBase
         Assert.True(Host.Find("BoostPad2").GetComponent<SphereCollider>().enabled);
     }
 
-    // G4: a remote car snaps to streamed state while paused and eases once play runs; its wheels spin;
-    // the own boost state goes to the others once per change.
+    // G4: the own car's state is written in order; a remote car snaps to streamed state while paused and
+    // eases once play runs; its wheels spin; the own boost state goes to the others once per change.
     [Fact]
     public void RemoteStateIsFollowed()
     {
         Load("remote join Bob purple");
         GameObject bob = Host.Find("Bob2");
+        Assert.Equal(new Vector3(0, 0.81f, -200), bob.transform.position);
         Line("remote stream Bob2 10 0.81 -150");
         Host.Step(0.05f);
         Assert.Equal(new Vector3(10, 0.81f, -150), bob.transform.position);
+        Assert.Equal(new object[] { Car.transform.position, Car.transform.rotation, Vector3.zero, Vector3.zero },
+            PhotonCloud.LastWritten[Car.GetComponent<PhotonView>()]);
         Line("remote ready Bob");
         Host.Step(3.2f);
         Line("remote stream Bob2 10 0.81 -100 20");
@@ -225,11 +227,13 @@ public class MatchTests : TestBase
         Assert.False(Gm.gamePause);
     }
 
-    // G6 rule: an own goal scores for the other team, not for the player, and shows in red.
+    // G6 rule: an own goal scores for the other team, not for the player, and shows in red; the ball's
+    // collider is off at once, so a second contact before it goes counts nothing.
     [Fact]
     public void OwnGoalShowsWrongInRed()
     {
         Kickoff();
+        Host.Touch(Ball, Host.Find("GoalPostOrange"), "enter");
         Host.Touch(Ball, Host.Find("GoalPostOrange"), "enter");
         Host.Step(0.1f);
         Assert.Equal(1, int.Parse(PhotonNetwork.room.customProperties["purple_score"] + ""));
@@ -253,16 +257,19 @@ public class MatchTests : TestBase
         Assert.False(Host.Find("Notification").activeSelf);
     }
 
-    // G7: the clock counts the room's minute down, warns at 10 s, publishes its status and ends the match.
+    // G7: the clock counts the room's minutes down, announces the last minute, warns at 10 s, publishes its
+    // status and ends the match.
     [Fact]
     public void ClockEndsTheMatch()
     {
-        PhotonCloud.JoinRoom("Timed", new Hashtable { { "matchTime", 1 }, { "ballweight", 0 }, { "ball", 4 }, { "orange_score", 2 }, { "purple_score", 1 } },
+        PhotonCloud.JoinRoom("Timed", new Hashtable { { "matchTime", 2 }, { "ballweight", 0 }, { "ball", 4 }, { "orange_score", 2 }, { "purple_score", 1 } },
             "Ann", new Hashtable { { "team", (byte)PunTeams.Team.blue } });
         Load();
-        Assert.Equal("0", TextOf("Minutes"));
+        Assert.Equal("1", TextOf("Minutes"));
         Assert.Equal("59", TextOf("Seconds"));
-        Assert.Equal("0:59", PhotonNetwork.room.customProperties["status"]);
+        Assert.Equal("1:59", PhotonNetwork.room.customProperties["status"]);
+        Host.Step(60f);
+        Assert.Equal("1 Minute Left!", TextOf("Notification"));
         Host.Step(49.5f);
         Assert.Equal("10 Seconds Left!", TextOf("Notification"));
         Host.Step(10.5f);

@@ -298,6 +298,7 @@ public class MenuTests : TestBase
         Assert.False(Get<ParticleSystem>("3/SmallBoost").isPlaying);
         mc.BoostUp();
         Assert.False(Get<ParticleSystem>("3/BigBoost").isPlaying);
+        Assert.True(Get<ParticleSystem>("3/SmallBoost").isPlaying);
         mc.TextureToPhotonplayer();
         Assert.Equal("8", PhotonNetwork.player.SelectedTextureOfTheCar);
     }
@@ -307,13 +308,14 @@ public class MenuTests : TestBase
     {
         Saved(1, 45);
         Menu(0.2f);
+        Host.Find("DownloadPanel").SetActive(true);
         Get<AssignMaterial>("NetMan").enabled = true;
         Host.Step(2);
         AssignMaterial am = Get<AssignMaterial>("NetMan");
         Assert.All(am.CarMaterials, m => Assert.NotNull(m.mainTexture));
         Assert.Equal("45/45", Text("Stats"));
         Assert.Contains("Imgnumber\t46", Output);
-        Assert.False(Get<imageDownloader>("NetMan").enabled);
+        Assert.False(Host.Find("DownloadPanel").activeSelf);
     }
 
     [Fact]
@@ -391,6 +393,7 @@ public class MenuTests : TestBase
         ds.saveall();
         string log = File.ReadAllText(Directory.GetFiles(Data, "roomLog_*.txt").Single());
         Assert.Contains("Quickplay:1\r\nCustom Play:1", log);
+        Assert.Contains("Custom Play %:66.66", log);
 
         ds.LEVEL = 20;
         ds.playerdatalog();

@@ -99,11 +99,11 @@ public static class PhotonCloud
 		disconnecting = false;
 		state = ConnectionState.Connected;
 		room = new Room (roomName);
-		PhotonPlayer.Merge (room.customProperties, roomProps, null);
+		PhotonPlayer.Merge (room.customProperties, roomProps);
 		local.ID = room.masterClientId = room.lastId = 1;
 		local.name = playerName;
 		local.customProperties = new Hashtable ();
-		PhotonPlayer.Merge (local.customProperties, playerProps, null);
+		PhotonPlayer.Merge (local.customProperties, playerProps);
 		room.players.Add (local);
 		return room;
 	}
@@ -111,7 +111,7 @@ public static class PhotonCloud
 	public static PhotonPlayer AddRemotePlayer (string name, Hashtable props)
 	{
 		PhotonPlayer p = new PhotonPlayer (false, ++room.lastId, name);
-		PhotonPlayer.Merge (p.customProperties, props, null);
+		PhotonPlayer.Merge (p.customProperties, props);
 		room.players.Add (p);
 		return p;
 	}

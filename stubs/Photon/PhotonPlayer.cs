@@ -32,29 +32,18 @@ public class PhotonPlayer
 	}
 
 	/// <summary>
-	/// Merges the table into the player's properties (a null value removes the key); with expected
-	/// values, only when they all match.
+	/// Merges the table into the player's properties (a null value removes the key).
 	/// </summary>
 	public void SetCustomProperties (Hashtable propertiesToSet, Hashtable expectedValues = null, bool webForward = false)
 	{
-		Merge (customProperties, propertiesToSet, expectedValues);
+		Merge (customProperties, propertiesToSet);
 	}
 
-	internal static void Merge (Hashtable target, Hashtable props, Hashtable expected)
+	internal static void Merge (Hashtable target, Hashtable props)
 	{
 		if (props == null)
 		{
 			return;
-		}
-		if (expected != null)
-		{
-			foreach (KeyValuePair<object, object> e in expected)
-			{
-				if (!Equals (target [e.Key], e.Value))
-				{
-					return;
-				}
-			}
 		}
 		foreach (KeyValuePair<object, object> e in props)
 		{
@@ -121,6 +110,6 @@ public class Room : RoomInfo
 
 	public void SetCustomProperties (Hashtable propertiesToSet, Hashtable expectedValues = null, bool webForward = false)
 	{
-		PhotonPlayer.Merge (customProperties, propertiesToSet, expectedValues);
+		PhotonPlayer.Merge (customProperties, propertiesToSet);
 	}
 }

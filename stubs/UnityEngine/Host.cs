@@ -91,6 +91,9 @@ namespace UnityEngine
 			if (a == null || b == null)
 				return;
 			Collider ca = PickCollider(a), cb = PickCollider(b);
+			// Physics reports nothing for an inactive object or one without an enabled collider.
+			if (ca == null || cb == null || !a.activeInHierarchy || !b.activeInHierarchy)
+				return;
 			bool trigger = IsTrigger(ca) || IsTrigger(cb);
 			Deliver(a, b, cb, trigger, p);
 			Deliver(b, a, ca, trigger, p);
@@ -100,18 +103,18 @@ namespace UnityEngine
 
 		static Collider PickCollider(GameObject go)
 		{
-			Collider[] all = go.GetComponents<Collider>();
-			foreach (Collider c in all) {
+			Collider found = null;
+			foreach (Collider c in go.GetComponents<Collider>()) {
 				if (IsTrigger(c))
 					return c;
+				if (c.enabled && found == null)
+					found = c;
 			}
-			return all.Length > 0 ? all[0] : null;
+			return found;
 		}
 
 		static void Deliver(GameObject to, GameObject other, Collider otherCollider, bool trigger, string phase)
 		{
-			if (!to.activeInHierarchy)
-				return;
 			object arg = otherCollider;
 			if (!trigger) {
 				Vector3 at = other.transform.position;
