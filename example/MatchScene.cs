@@ -15,13 +15,16 @@ public static class MatchScene
 {
     static readonly CultureInfo inv = CultureInfo.InvariantCulture;
 
+    /// <summary>The lobby's team choice for a match started on its own (the start's --team).</summary>
+    public static PunTeams.Team Team = PunTeams.Team.red;
+
     public static void Build()
     {
         if (!PhotonNetwork.inRoom)
         {
             Hashtable room = new Hashtable { { "matchTime", 5 }, { "ballweight", 1 }, { "ball", 0 }, { "orange_score", 0 }, { "purple_score", 0 } };
             string profile = AesEncryptor.Decrypt(PlayerPrefs.GetString("GameData", AesEncryptor.Encrypt("Nobbie,0,0,0,0,0,0,0,0")));
-            PhotonCloud.JoinRoom("Match", room, profile.Split(',')[0], new Hashtable { { "team", (byte)PunTeams.Team.red } });
+            PhotonCloud.JoinRoom("Match", room, profile.Split(',')[0], new Hashtable { { "team", (byte)Team } });
         }
         // The garage hands over the car's texture; started here directly, the car's first one.
         if (string.IsNullOrEmpty(PhotonNetwork.player.SelectedTextureOfTheCar))
@@ -300,7 +303,12 @@ public static class MatchScene
         {
             bool purple = w[3] == "purple" || w[3] == "blue";
             PhotonPlayer p = PhotonCloud.AddRemotePlayer(w[2], new Hashtable { { "team", (byte)(purple ? PunTeams.Team.blue : PunTeams.Team.red) } });
-            Transform spawn = Host.Find((purple ? "PurpleSpawn" : "OrangeSpawn") + ((p.ID - 1) % 3)).transform;
+            // The slot is their place among their team's players, as GameManager takes it.
+            int slot = 0;
+            foreach (PhotonPlayer other in PhotonNetwork.playerList)
+                if (other != p && (other.GetTeam() == PunTeams.Team.blue) == purple)
+                    slot++;
+            Transform spawn = Host.Find((purple ? "PurpleSpawn" : "OrangeSpawn") + (slot % 3)).transform;
             GameObject car = PhotonCloud.InstantiateRemote("Car" + (w.Length > 4 ? w[4] : "0"), p, spawn.position, spawn.rotation);
             // Their client streams its car from the spawn point on.
             PhotonCloud.ReceiveStream(car.GetComponent<PhotonView>(), p, spawn.position, spawn.rotation, Vector3.zero, Vector3.zero);

@@ -173,7 +173,8 @@ public static class MenuScene
     }
 
     /// <summary>
-    /// The menu's own lines: login ID (a saved login), offline | online (the device), backend down | up,
+    /// The menu's own lines: login ID (a saved login), profile NAME,CAR,... (the saved profile, encrypted
+    /// as PlayMan saves it), offline | online (the device), backend down | up,
     /// editor (the platform), open | close OBJECT (a button), loadmaterials (enables AssignMaterial),
     /// region CODE PLAYERS [ROOM COUNT]... (seeds the cloud), room NAME [PING]... (this client master of
     /// a room, with a remote player per ping), net (prints the connection), picker STATUS (how the
@@ -184,6 +185,7 @@ public static class MenuScene
         switch (words[0])
         {
             case "login": PlayerPrefs.SetInt("ID", int.Parse(words[1])); break;
+            case "profile": PlayerPrefs.SetString("GameData", ObvaTro.AesEncryptor.Encrypt(words[1])); break;
             case "offline": Application.internetReachability = NetworkReachability.NotReachable; break;
             case "online": Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; break;
             case "backend": WebStandIn.Down = words[1] == "down"; break;

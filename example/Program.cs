@@ -24,9 +24,10 @@ public static class Game
 		Application.isEditor = false;
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		WebStandIn.Down = false;
+		MatchScene.Team = PunTeams.Team.red;
 		Social.Active = null;
 		GooglePlayGames.PlayGamesPlatform.SelectUIAnswer = GooglePlayGames.BasicApi.SavedGame.SelectUIStatus.SavedGameSelected;
-		Environment.SetEnvironmentVariable ("http_proxy", "http://127.0.0.1:" + WebStandIn.Start ());
+		Environment.SetEnvironmentVariable ("http_proxy", "http://127.0.0.1:" + WebStandIn.Start (Application.persistentDataPath));
 		if (registered)
 			return;
 		registered = true;
@@ -42,8 +43,10 @@ public static class Program
 
 	public static int Main (string[] args)
 	{
-		if (args.Length == 0 || args [0] != "menu" && args [0] != "match" && args [0] != "training") {
-			Console.Error.WriteLine ("usage: dotnet run --project example -- menu|match|training [--data DIR] [--platform NAME]");
+		int t = Array.IndexOf (args, "--team");
+		string team = t > 0 && t + 1 < args.Length ? args [t + 1] : "orange";
+		if (args.Length == 0 || args [0] != "menu" && args [0] != "match" && args [0] != "training" || team != "orange" && team != "purple") {
+			Console.Error.WriteLine ("usage: dotnet run --project example -- menu|match|training [--data DIR] [--platform NAME] [--team orange|purple]");
 			return 1;
 		}
 		int d = Array.IndexOf (args, "--data");
@@ -53,6 +56,8 @@ public static class Program
 			Application.platform = (RuntimePlatform)Enum.Parse (typeof (RuntimePlatform), args [p + 1], true);
 			Application.isEditor = args [p + 1].EndsWith ("Editor", StringComparison.OrdinalIgnoreCase);
 		}
+		// Blue is the team shown as purple.
+		MatchScene.Team = team == "purple" ? PunTeams.Team.blue : PunTeams.Team.red;
 		SceneManager.LoadScene (args [0]);
 		string line;
 		while ((line = Console.In.ReadLine ()) != null) {

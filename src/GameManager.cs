@@ -65,7 +65,16 @@ public class GameManager : MonoBehaviour {
         {
             spawns = purpleSpawn;
         }
-        spawn = spawns[(PhotonNetwork.player.ID - 1) % spawns.Length];
+        // The slot is the player's place among its own team's players, in the order they joined.
+        int slot = 0;
+        foreach (PhotonPlayer p in PhotonNetwork.playerList)
+        {
+            if (p.isLocal)
+                break;
+            if ((p.GetTeam() == PunTeams.Team.blue) == (spawns == purpleSpawn))
+                slot++;
+        }
+        spawn = spawns[slot % spawns.Length];
         car = PhotonNetwork.Instantiate("Car" + splitArray[1], spawn.position, spawn.rotation, 0);
         TeamScoreUpdate();
         // Every client announces its car once; the last one to be ready starts the countdown.
@@ -188,25 +197,24 @@ public class GameManager : MonoBehaviour {
         countDown.SetActive(false);
         int orange = int.Parse(PhotonNetwork.room.customProperties["orange_score"] + "");
         int purple = int.Parse(PhotonNetwork.room.customProperties["purple_score"] + "");
+        string result = "Draw!";
         if (orange > purple)
         {
-            txt_result.text = "Orange Wins!";
+            result = "Orange Wins!";
         }
         else if (purple > orange)
         {
-            txt_result.text = "Purple Wins!";
+            result = "Purple Wins!";
         }
-        else
-        {
-            txt_result.text = "Draw!";
-        }
+        // The English words are the keys of Localization.csv, as the labels' are.
+        txt_result.text = LocalizationManager.instance.GetWord(PlayerPrefs.GetString("SLanguageL"), result);
         txt_result.text += "\n" + orange + " - " + purple;
         resultPanel.SetActive(true);
     }
 
     public void PingChatMessage(string name, string ping)
     {
-        FindObjectOfType<LobbyChat>().Message("<color=#ff3333>" + name + " has a high ping (" + ping + " ms)</color>");
+        FindObjectOfType<LobbyChat>().Message("<color=#ff3333>" + name + " " + LocalizationManager.instance.GetWord(PlayerPrefs.GetString("SLanguageL"), "has a high ping") + " (" + ping + " ms)</color>");
     }
 
     private void AudioManager(int s)

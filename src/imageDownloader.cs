@@ -64,8 +64,8 @@ public class imageDownloader : MonoBehaviour {
             {
                 imgNum = 1;
             }
-            // A saved index of 45 or more is treated as already complete.
-            if (imgNum < 45)
+            // A saved index past 45 (Car45 fetched) is treated as already complete.
+            if (imgNum <= 45)
             {
                 Stats.text = "" + imgNum + "/" + Slider.maxValue;
                 Slider.value = imgNum;
@@ -100,7 +100,7 @@ public class imageDownloader : MonoBehaviour {
                 Stats.text = "<color=#33ff33>"+imgNum+ "</color>"+"/" + Slider.maxValue;
                 Slider.value = imgNum;
                 PlayerPrefs.SetInt("ImageDowonload", imgNum);
-                if (imgNum > 44)
+                if (imgNum > 45)
                 {
                     Panel.SetActive(false);
                     GetComponent<NetworkManager>().enabled = true;

@@ -78,6 +78,17 @@ public class MatchTests : TestBase
         Assert.False(Host.Find("CountDown").activeSelf);
     }
 
+    // G1 rule: a car's spawn slot is its place among its own team's players.
+    [Fact]
+    public void SpawnSlotFollowsThePlaceInTheTeam()
+    {
+        Load("remote join Bob purple", "remote join Cara purple", "remote join Dan orange");
+        Host.Step(0.1f);
+        Assert.Equal(new Vector3(-20, 0.81f, 200), Car.transform.position);
+        Assert.Equal(new Vector3(0, 0.81f, -200), Host.Find("Cara3").transform.position);
+        Assert.Equal(new Vector3(0, 0.81f, 200), Host.Find("Dan4").transform.position);
+    }
+
     // G2: tags and names by owner; the remote car loses controller, sound and audio and gets a label.
     [Fact]
     public void CarsAreSetUpByOwner()
@@ -156,7 +167,7 @@ public class MatchTests : TestBase
     {
         Load("remote join Bob purple");
         GameObject bob = Host.Find("Bob2");
-        Assert.Equal(new Vector3(0, 0.81f, -200), bob.transform.position);
+        Assert.Equal(new Vector3(-20, 0.81f, -200), bob.transform.position);
         Line("remote stream Bob2 10 0.81 -150");
         Host.Step(0.05f);
         Assert.Equal(new Vector3(10, 0.81f, -150), bob.transform.position);

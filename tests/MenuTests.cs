@@ -141,6 +141,19 @@ public class MenuTests : TestBase
         Assert.True(Get<TextureBuy>("NetMan").enabled);
     }
 
+    // Car45 is fetched whether the index passes it on from a file already there or was saved at it.
+    [Theory]
+    [InlineData(0)]
+    [InlineData(45)]
+    public void LastTextureIsFetched(int savedIndex)
+    {
+        Saved(1, 44);
+        PlayerPrefs.SetInt("ImageDowonload", savedIndex);
+        Menu(1);
+        Assert.True(Has(45));
+        Assert.True(Get<NetworkManager>("NetMan").enabled);
+    }
+
     [Fact]
     public void LostConnectionShowsTheErrorInTheLanguage()
     {
@@ -200,6 +213,26 @@ public class MenuTests : TestBase
         Host.Step(0.5f);
         Assert.Equal(new[] { "12" }, buy.TextureSplitArray);
         Assert.Equal("12", Pref("TextureData"));
+    }
+
+    // The backend keeps what it recorded over a restart on the same data folder; a fresh folder is a
+    // fresh backend.
+    [Fact]
+    public void PurchasesOutliveARestart()
+    {
+        string[] folders = { Data, Path.Combine(Data, "fresh"), Data };
+        string[] owned = new string[3];
+        for (int i = 0; i < 3; i++)
+        {
+            Host.Reset();
+            Game.Setup(folders[i]);
+            PlayerPrefs.SetInt("ID", 5);
+            Menu(3);
+            Get<TextureBuy>("NetMan").PurchaseTextue(7 + i);
+            Host.Step(0.5f);
+            owned[i] = Pref("TextureData");
+        }
+        Assert.Equal(new[] { "7", "8", "7,9" }, owned);
     }
 
     [Fact]

@@ -1,4 +1,5 @@
-// Stands in for the game backend (showusertex.php, purchasetex.php; purchases kept in memory) and the
+// Stands in for the game backend (showusertex.php, purchasetex.php; purchases kept in the data folder's
+// backend.txt, a line "uid=tex,tex,..." per player, so they outlive a start) and the
 // texture download host (Textures/Car1.jpg to Car45.jpg): one HTTP server on 127.0.0.1, reached through
 // the http_proxy setting, answering by the request's absolute URL.
 using System;
@@ -19,13 +20,25 @@ public static class WebStandIn
     public static bool Down;
 
     static TcpListener listener;
+    static string store;
     static readonly Dictionary<string, List<string>> owned = new Dictionary<string, List<string>>();
     static readonly byte[] placeholder = BlankJpeg();
 
-    public static int Start()
+    /// <summary>Serves the purchases recorded in dataFolder (none in a fresh one).</summary>
+    public static int Start(string dataFolder)
     {
         lock (owned)
         {
+            store = Path.Combine(dataFolder, "backend.txt");
+            owned.Clear();
+            if (File.Exists(store))
+            {
+                foreach (string line in File.ReadAllLines(store))
+                {
+                    int eq = line.IndexOf('=');
+                    owned[line.Substring(0, eq)] = new List<string>(line.Substring(eq + 1).Split(',', StringSplitOptions.RemoveEmptyEntries));
+                }
+            }
             if (listener == null)
             {
                 listener = new TcpListener(IPAddress.Loopback, 0);
@@ -100,6 +113,10 @@ public static class WebStandIn
                     owned[uid] = list = new List<string>();
                 if (!list.Contains(tex.ToString()))
                     list.Add(tex.ToString());
+                var lines = new List<string>();
+                foreach (var entry in owned)
+                    lines.Add(entry.Key + "=" + string.Join(",", entry.Value));
+                File.WriteAllLines(store, lines);
             }
             return Encoding.ASCII.GetBytes("success");
         }
