@@ -28,7 +28,7 @@ public class AssignMaterial : MonoBehaviour {
 		if (www.isDone)
 		{
 
-			Texture2D textImage = new Texture2D(1, 1);
+			Texture2D textImage;
 			textImage = www.texture;
 			CarMaterials[imgNum].mainTexture = textImage;
 			imgNum++;

@@ -125,7 +125,7 @@ public class DevloperStats : MonoBehaviour {
             if (i == 6 || i == 7)
                 continue;
             PhotonNetwork.Disconnect();
-            yield return new WaitUntil(() => PhotonNetwork.connectedAndReady);
+            yield return new WaitUntil(() => PhotonNetwork.connectionState == ConnectionState.Disconnected);
             NetworkManager .Instance.ConnectPhoton(i);
             yield return new WaitUntil(() => PhotonNetwork.connectedAndReady);
             yield return new WaitForSeconds(2f);

@@ -14,6 +14,8 @@ public class GPG_CloudSaveSystem
 
    
     private bool m_saving;
+    // Time.realtimeSinceStartup at the last save; the time played since is added to the saved game's.
+    private float m_playedSince;
     private static string m_saveName = "game_save_name";
     public string saveString = string.Empty;
     public static GPG_CloudSaveSystem Instance
@@ -61,7 +63,7 @@ public class GPG_CloudSaveSystem
             m_saveName,
             DataSource.ReadCacheOrNetwork,
             ConflictResolutionStrategy.UseLongestPlaytime,
-            SavedGameOpened);
+            (status, game) => { m_saving = false; SavedGameOpened(status, game); });
     }
     public void SaveToCloud()
     {
@@ -74,7 +76,7 @@ public class GPG_CloudSaveSystem
                 m_saveName,
                 DataSource.ReadCacheOrNetwork,
                 ConflictResolutionStrategy.UseLongestPlaytime,
-                SavedGameOpened);
+                (status, game) => { m_saving = true; SavedGameOpened(status, game); });
         }
         else
         {
@@ -93,7 +95,8 @@ public class GPG_CloudSaveSystem
                 byte[] data = ToBytes();
 
                 var builder = new SavedGameMetadataUpdate.Builder();
-                var updatedMetadata = builder.Build();
+                var updatedMetadata = builder.WithUpdatedPlayedTime(game.TotalTimePlayed + TimeSpan.FromSeconds(Time.realtimeSinceStartup - m_playedSince)).Build();
+                m_playedSince = Time.realtimeSinceStartup;
                 
                 ((PlayGamesPlatform)Social.Active).SavedGame.CommitUpdate(
                     game,

@@ -52,14 +52,14 @@ public class LanguageManager : MonoBehaviour
             SelectedIcon[i].gameObject.transform.parent.GetComponent<Outline>().enabled = false;
 
         }
-        // With no saved language, "EN" is the default.
+        // With no saved language (or an empty one), "EN" is the default.
         if (!PlayerPrefs.HasKey("SLanguageL"))
         {
             SetLanguage("EN");
         }
         else if (string.IsNullOrEmpty(PlayerPrefs.GetString("SLanguageL")))
         {
-            SetLanguage(PlayerPrefs.GetString("SLanguageL"));
+            SetLanguage("EN");
         }
         else
         {

@@ -105,7 +105,7 @@ public class LobbyChat : Photon.MonoBehaviour
             if (Language == "EN") { s1 = "<color=#33ff33>Room Password Changed To '" + c + "'</color>"; }
             if (Language == "ES") { s1 = "<color=#33ff33>contraseña de la habitación se cambió a '" + c + "'</color>"; }
             if (Language == "FR") { s1 = "<color=#33ff33>Room Password Changed To '" + c + "'</color>"; }
-            if (Language == "PR") { s1 = "<color=#33ff33>Mot de passe modifié'" + c + "'</color>"; }
+            if (Language == "PR") { s1 = "<color=#33ff33>Senha do quarto alterada para '" + c + "'</color>"; }
             if (Language == "DU") { s1 = "<color=#33ff33>Kamerwachtwoord gewijzigd in '" + c + "'</color>"; }
             if (Language == "IT") { s1 = "<color=#33ff33>room password has changed to '" + c + "'</color>"; }
         } else if (num == 5)

@@ -12,6 +12,11 @@ public class MaterialsOfCar : MonoBehaviour
 	
 	public MeshRenderer[] Wheels;
 
+	// The texture of the last load, destroyed when a newer one takes its place.
+	Texture2D loadedTexture;
+	// A file below its size does not grow, so it is asked for again once only.
+	bool retried;
+
 
 	void OnEnable()
 	{
@@ -92,6 +97,8 @@ public class MaterialsOfCar : MonoBehaviour
 					www.LoadImageIntoTexture (Textures);
 					www.Dispose();
 					GC.Collect();
+					Destroy (loadedTexture);
+					loadedTexture = Textures;
 					
 					Material[] mats = CarBodyRender.materials;
 					
@@ -128,7 +135,12 @@ public class MaterialsOfCar : MonoBehaviour
 			} 
 			else
 			{
-				Ch();
+				www.Dispose();
+				if (!retried)
+				{
+					retried = true;
+					Ch();
+				}
 			}
 			
 		}

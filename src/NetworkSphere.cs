@@ -10,7 +10,7 @@ public class NetworkSphere : Photon.MonoBehaviour {
     private GameObject projection;
     private bool ballStable = true;
     //0 - Noob, 1 - Pro, 2 - Grand pro, 3 - Master //For Gravity
-    private float[] BallWeightValues = new float[] { 0f, 10f, 20f, 40f }; 
+    private float[] BallWeightValues = new float[] { 1f, 10f, 20f, 40f }; 
     [SerializeField]
     private Material tex;
     [SerializeField]
@@ -54,8 +54,7 @@ public class NetworkSphere : Photon.MonoBehaviour {
 	void Start () {
         print("Weight Values" + int.Parse(PhotonNetwork.room.customProperties["ballweight"].ToString()));
         int temp = int.Parse(PhotonNetwork.room.customProperties["ballweight"].ToString());
-        // "ballweight" must parse to 0..3; any other value throws here. Index 0 sets a mass of
-        // zero.
+        // "ballweight" must parse to 0..3; any other value throws here.
         rgb.mass = BallWeightValues[temp];
         InvokeRepeating("LightEffect", 0.0f, 0.5f);
         GameObject project = Instantiate<GameObject>(projection, transform.position, projection.transform.rotation);

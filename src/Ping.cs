@@ -40,14 +40,15 @@ public class Ping : Photon.MonoBehaviour {
                 {
                     List<PhotonPlayer> players = new List<PhotonPlayer>();
                     players = new List<PhotonPlayer>(PhotonNetwork.playerList);
+                    // A sum left by a second whose parse threw is not carried on.
+                    roomPing = 0;
                     foreach (PhotonPlayer i in players)
                     {
                         // Every player's "ping" property must be present and numeric. A player who
                         // has not published one yet makes this parse throw.
                         roomPing += int.Parse(i.customProperties["ping"] + "");
                     }
-                    // Integer average: pings of 40, 55 and 60 give 51. The sum is reset afterwards
-                    // so the next second starts from zero.
+                    // Integer average: pings of 40, 55 and 60 give 51.
                     roomPing /= players.Count;
                     ExitGames.Client.Photon.Hashtable roomPingg = new ExitGames.Client.Photon.Hashtable();
                     roomPingg.Add("ping", roomPing);

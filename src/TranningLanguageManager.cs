@@ -13,7 +13,7 @@ public class TranningLanguageManager : MonoBehaviour {
         Insatance = this;
     }
     /// <summary>
-    /// A missing "SLanguageL" key falls back to "EN".
+    /// A missing or empty "SLanguageL" falls back to "EN".
     /// </summary>
     void Start()
     {
@@ -25,7 +25,7 @@ public class TranningLanguageManager : MonoBehaviour {
         {
             if (string.IsNullOrEmpty(PlayerPrefs.GetString("SLanguageL")))
             {
-                SetLanguage(PlayerPrefs.GetString("SLanguageL"));
+                SetLanguage("EN");
             }
             else
             {

@@ -120,9 +120,9 @@ public class imageDownloader : MonoBehaviour {
                 // response smaller than the listed size counts as a failed download.
                 if (www.size >= TextureSize[imgNum])
                 {
-                    File.WriteAllBytes(Application.persistentDataPath + "/Car" + imgNum + ".jpg", www.bytes);
                     if (string.IsNullOrEmpty(www.error))
                     {
+                        File.WriteAllBytes(Application.persistentDataPath + "/Car" + imgNum + ".jpg", www.bytes);
                         if (www.isDone)
                         {
                             Slider.value++;
@@ -146,6 +146,7 @@ public class imageDownloader : MonoBehaviour {
                         }
                         else
                         {
+                            www.Dispose();
                             ErrorMsg(true);
                             DownLoadError.text = "Download Error Occured";
                             // The English message is also used as the Language key.
@@ -159,6 +160,7 @@ public class imageDownloader : MonoBehaviour {
                     }
                     else
                     {
+                        www.Dispose();
                         ErrorMsg(true);
                         DownLoadError.text = "Check your internet Connection..";
                         DownLoadError.GetComponent<Language>().Key = DownLoadError.text;
@@ -168,6 +170,7 @@ public class imageDownloader : MonoBehaviour {
                 }
                 else
                 {
+                    www.Dispose();
                     ErrorMsg(true);
                     DownLoadError.text = "Download Error Occured";
                     DownLoadError.GetComponent<Language>().Key = DownLoadError.text;

@@ -211,6 +211,16 @@ public class MatchTests : TestBase
         Assert.Equal(p, Object.FindObjectOfType<Projection>().transform.position);
     }
 
+    // G5 rule: the lowest ball weight still gives the ball a mass.
+    [Fact]
+    public void LightestBallHasAMass()
+    {
+        PhotonCloud.JoinRoom("Light", new Hashtable { { "matchTime", 5 }, { "ballweight", 0 }, { "ball", 0 }, { "orange_score", 0 }, { "purple_score", 0 } },
+            "Ann", new Hashtable { { "team", (byte)PunTeams.Team.red } });
+        Kickoff();
+        Assert.Equal(1, Ball.GetComponent<Rigidbody>().mass);
+    }
+
     // G6: a goal in the other team's net: room and player score, "NAME Scored!" in orange, blast and cheer,
     // then a new ball after the pause.
     [Fact]
@@ -354,6 +364,17 @@ public class MatchTests : TestBase
         MaterialsOfCar theirs = bob.GetComponent<MaterialsOfCar>();
         Assert.NotNull(theirs.Wheels[0].material.mainTexture);
         Assert.Equal(theirs.BoosterColor[2], theirs.Partical[0].startColor);
+    }
+
+    // G10 rule: a texture file below its size is asked for again once, not on every frame.
+    [Fact]
+    public void ShortTextureFileIsAskedForOnce()
+    {
+        File.WriteAllBytes(Path.Combine(Data, "Car1.jpg"), new byte[50]);
+        Load();
+        Host.Step(1f);
+        Assert.Equal(2, PhotonCloud.SentToOthers.Count(r => r.method == "Materialchange"));
+        Assert.Null(Car.GetComponent<MaterialsOfCar>().CarBodyRender.materials[0].mainTexture);
     }
 
     // G11: arrows glow in turn, the limit puts things back at (0, 5, 0), the ball's shadow goes with it.

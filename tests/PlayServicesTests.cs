@@ -1,4 +1,6 @@
+using System;
 using GooglePlayGames;
+using GooglePlayGames.BasicApi;
 using GooglePlayGames.BasicApi.SavedGame;
 using ObvaTro;
 using UnityEngine;
@@ -52,5 +54,27 @@ public class PlayServicesTests : TestBase
         PlayMan.perform.playgames("load");
         Assert.Equal(profile, AesEncryptor.Decrypt(PlayerPrefs.GetString("GameData")));
         Assert.Equal(4, NetworkManager.Instance.tmpSelectedCar);
+    }
+
+    // M10 rule: each save adds the time played since the last, so conflicts can keep the longest play.
+    [Fact]
+    public void CloudSaveAddsThePlayedTime()
+    {
+        Application.platform = RuntimePlatform.Android;
+        Load();
+        Host.Step(12);
+        PlayMan.perform.playgames("save");
+        TimeSpan first = PlayedTime();
+        Host.Step(10);
+        PlayMan.perform.playgames("save");
+        Assert.Equal(10, (PlayedTime() - first).TotalSeconds, 1);
+    }
+
+    static TimeSpan PlayedTime()
+    {
+        TimeSpan played = TimeSpan.Zero;
+        PlayGamesPlatform.Instance.SavedGame.OpenWithAutomaticConflictResolution("game_save_name", DataSource.ReadCacheOrNetwork,
+            ConflictResolutionStrategy.UseLongestPlaytime, (status, game) => played = game.TotalTimePlayed);
+        return played;
     }
 }

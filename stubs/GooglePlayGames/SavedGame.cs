@@ -1,5 +1,6 @@
 // Stands in for the Play Games plug-in's saved-games API: each saved game is a file named after it under
-// Application.persistentDataPath/SavedGames, so a save and a later load meet, across restarts too.
+// Application.persistentDataPath/SavedGames, so a save and a later load meet, across restarts too; its
+// played time is kept in SavedGames/PlayedTime. One store, so no conflicts arise.
 using System;
 using System.IO;
 using UnityEngine;
@@ -16,15 +17,31 @@ namespace GooglePlayGames.BasicApi.SavedGame
     public interface ISavedGameMetadata
     {
         string Description { get; }
+        TimeSpan TotalTimePlayed { get; }
     }
 
     public struct SavedGameMetadataUpdate
     {
+        TimeSpan? playedTime;
+
+        public TimeSpan? UpdatedPlayedTime
+        {
+            get { return playedTime; }
+        }
+
         public struct Builder
         {
+            TimeSpan? playedTime;
+
+            public Builder WithUpdatedPlayedTime(TimeSpan newPlayedTime)
+            {
+                playedTime = newPlayedTime;
+                return this;
+            }
+
             public SavedGameMetadataUpdate Build()
             {
-                return new SavedGameMetadataUpdate();
+                return new SavedGameMetadataUpdate { playedTime = playedTime };
             }
         }
     }
@@ -47,6 +64,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
         {
             public string Path;
             public string Description { get; set; }
+            public TimeSpan TotalTimePlayed { get; set; }
         }
 
         static string Folder
@@ -66,9 +84,16 @@ namespace GooglePlayGames.BasicApi.SavedGame
             get { return user.authenticated; }
         }
 
+        static string PlayedTimePath(string path)
+        {
+            return Path.Combine(Folder, "PlayedTime", Path.GetFileName(path));
+        }
+
         static Metadata Open(string path)
         {
-            return new Metadata { Path = path, Description = System.IO.Path.GetFileName(path) };
+            string played = PlayedTimePath(path);
+            return new Metadata { Path = path, Description = System.IO.Path.GetFileName(path),
+                TotalTimePlayed = File.Exists(played) ? TimeSpan.FromTicks(long.Parse(File.ReadAllText(played))) : TimeSpan.Zero };
         }
 
         public void OpenWithAutomaticConflictResolution(string filename, DataSource source, ConflictResolutionStrategy resolutionStrategy,
@@ -86,6 +111,12 @@ namespace GooglePlayGames.BasicApi.SavedGame
             Metadata game = (Metadata)metadata;
             Directory.CreateDirectory(Folder);
             File.WriteAllBytes(game.Path, updatedBinaryData);
+            if (updateForMetadata.UpdatedPlayedTime.HasValue)
+            {
+                game.TotalTimePlayed = updateForMetadata.UpdatedPlayedTime.Value;
+                Directory.CreateDirectory(Path.GetDirectoryName(PlayedTimePath(game.Path)));
+                File.WriteAllText(PlayedTimePath(game.Path), game.TotalTimePlayed.Ticks.ToString());
+            }
             callback(SavedGameRequestStatus.Success, game);
         }
 

@@ -38,7 +38,6 @@ public static class PhotonCloud
 	static readonly Dictionary<CloudRegionCode, (int players, List<RoomInfo> rooms)> regions = new Dictionary<CloudRegionCode, (int, List<RoomInfo>)> ();
 	static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject> ();
 	static CloudRegionCode region;
-	static bool disconnecting;
 	static double readyAt;
 	static float sendTimer;
 	static int lastViewId;
@@ -62,7 +61,6 @@ public static class PhotonCloud
 		room = null;
 		clock = readyAt = 0;
 		region = CloudRegionCode.none;
-		disconnecting = false;
 		sendTimer = 0f;
 		lastViewId = 0;
 		PhotonNetwork.offlineMode = false;
@@ -96,7 +94,6 @@ public static class PhotonCloud
 	public static Room JoinRoom (string roomName, Hashtable roomProps, string playerName, Hashtable playerProps)
 	{
 		Handler ();
-		disconnecting = false;
 		state = ConnectionState.Connected;
 		room = new Room (roomName);
 		PhotonPlayer.Merge (room.customProperties, roomProps);
@@ -145,9 +142,7 @@ public static class PhotonCloud
 	internal static void Connect (CloudRegionCode code)
 	{
 		Handler ();
-		Leave ();
 		region = code;
-		disconnecting = false;
 		state = ConnectionState.Connecting;
 		readyAt = clock + 0.2;
 	}
@@ -155,7 +150,10 @@ public static class PhotonCloud
 	internal static void Disconnect ()
 	{
 		Handler ();
-		disconnecting = state != ConnectionState.Disconnected;
+		if (state != ConnectionState.Disconnected)
+		{
+			state = ConnectionState.Disconnecting;
+		}
 	}
 
 	static void Leave ()
@@ -236,9 +234,8 @@ public static class PhotonCloud
 	internal static void Tick (float dt)
 	{
 		clock += dt;
-		if (disconnecting)
+		if (state == ConnectionState.Disconnecting)
 		{
-			disconnecting = false;
 			Leave ();
 			state = ConnectionState.Disconnected;
 		}

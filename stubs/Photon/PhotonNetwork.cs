@@ -82,6 +82,7 @@ public static class PhotonNetwork
 
 	public static bool connected { get { return offlineMode || PhotonCloud.state == ConnectionState.Connected; } }
 	public static bool connectedAndReady { get { return connected; } }
+	public static ConnectionState connectionState { get { return PhotonCloud.state; } }
 
 	public static int GetPing () { return PhotonCloud.Ping; }
 
@@ -129,10 +130,15 @@ public static class PhotonNetwork
 	}
 
 	/// <summary>
-	/// Connecting at once, connected and ready about 0.2 s later; leaves any room first.
+	/// Connecting at once, connected and ready about 0.2 s later; refused unless disconnected.
 	/// </summary>
 	public static bool ConnectToRegion (CloudRegionCode region, string gameVersion)
 	{
+		if (PhotonCloud.state != ConnectionState.Disconnected)
+		{
+			Debug.LogWarning ("ConnectToRegion() failed. Can only connect while in state 'Disconnected'. Current state: " + PhotonCloud.state);
+			return false;
+		}
 		PhotonCloud.Connect (region);
 		return true;
 	}

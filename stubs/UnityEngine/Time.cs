@@ -17,6 +17,7 @@ namespace UnityEngine
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
 		public static float timeSinceLevelLoad { get { return (float)(now - levelStart); } }
+		public static float realtimeSinceStartup { get { return (float)unscaledNow; } }
 
 		internal static void Reset()
 		{
