@@ -22,12 +22,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
     public struct SavedGameMetadataUpdate
     {
-        TimeSpan? playedTime;
-
-        public TimeSpan? UpdatedPlayedTime
-        {
-            get { return playedTime; }
-        }
+        public TimeSpan? UpdatedPlayedTime { get; private set; }
 
         public struct Builder
         {
@@ -41,7 +36,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
             public SavedGameMetadataUpdate Build()
             {
-                return new SavedGameMetadataUpdate { playedTime = playedTime };
+                return new SavedGameMetadataUpdate { UpdatedPlayedTime = playedTime };
             }
         }
     }
@@ -113,9 +108,8 @@ namespace GooglePlayGames.BasicApi.SavedGame
             File.WriteAllBytes(game.Path, updatedBinaryData);
             if (updateForMetadata.UpdatedPlayedTime.HasValue)
             {
-                game.TotalTimePlayed = updateForMetadata.UpdatedPlayedTime.Value;
                 Directory.CreateDirectory(Path.GetDirectoryName(PlayedTimePath(game.Path)));
-                File.WriteAllText(PlayedTimePath(game.Path), game.TotalTimePlayed.Ticks.ToString());
+                File.WriteAllText(PlayedTimePath(game.Path), updateForMetadata.UpdatedPlayedTime.Value.Ticks.ToString());
             }
             callback(SavedGameRequestStatus.Success, game);
         }
