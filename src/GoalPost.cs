@@ -63,7 +63,6 @@ public class GoalPost : Photon.MonoBehaviour {
                 // Only a goal in the opposing net adds a point to the player's personal score.
                 if (gameObject.name != "GoalPostPurple") {
                     player.AddScore(1);
-                    string LM = LocalizationManager.instance.GetLang();
                 photonView.RPC("Goal", PhotonTargets.All, lastTouchPlayer, 0);
 
                 } else {

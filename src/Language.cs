@@ -22,11 +22,10 @@ public class Language : MonoBehaviour
     //Change Text 
     public void Change()
     {
-        string BeforeChange =GetComponent<Text>().text ;
-        string LevelName;
+        string Word;
         // Looks up Key using the language saved under "SLanguageL".
-        LevelName = LocalizationManager.instance.GetWord(PlayerPrefs.GetString("SLanguageL"), Key);
-        GetComponent<Text>().text = LevelName;
+        Word = LocalizationManager.instance.GetWord(PlayerPrefs.GetString("SLanguageL"), Key);
+        GetComponent<Text>().text = Word;
     }
 
 }

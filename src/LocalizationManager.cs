@@ -4,8 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Holds the words of Localization/Localization.csv (a Key column, then one column per language
-/// code) and the language in use. The first use reads the file, so it is ready before any
-/// Language.OnEnable asks.
+/// code). The first use reads the file, so it is ready before any Language.OnEnable asks.
 /// </summary>
 public class LocalizationManager
 {
@@ -24,7 +23,6 @@ public class LocalizationManager
 
     // language code -> key -> word
     Dictionary<string, Dictionary<string, string>> words = new Dictionary<string, Dictionary<string, string>>();
-    string lang = "EN";
 
     LocalizationManager()
     {
@@ -52,8 +50,8 @@ public class LocalizationManager
     }
 
     /// <summary>
-    /// Uses and saves Lang under "SLanguageL". A code the file has no column for (an empty one
-    /// before any choice) is ignored, so the current language stays.
+    /// Saves Lang under "SLanguageL". A code the file has no column for (an empty one before any
+    /// choice) is ignored, so the saved language stays.
     /// </summary>
     public void SetLang(string Lang)
     {
@@ -61,13 +59,7 @@ public class LocalizationManager
         {
             return;
         }
-        lang = Lang;
         PlayerPrefs.SetString("SLanguageL", Lang);
-    }
-
-    public string GetLang()
-    {
-        return lang;
     }
 
     /// <summary>
