@@ -14,7 +14,7 @@ public class CarSound : MonoBehaviour {
 		rbody = GetComponent<Rigidbody>();
 		// ad[0] is the engine, ad[1] the boost and ad[2] the jump sound FunCarController plays.
 		ad = GetComponents<AudioSource>();
-		difPitch = Mathf.Abs(0.5f);
+		difPitch = 0.5f;
 		ad[0].Play();
 		InvokeRepeating("SoundMaster", 0, 0.1f);
 	}

@@ -15,7 +15,7 @@ public class CarSoundTrain : MonoBehaviour {
 		// This replaces the inspector array: ad[0] is the engine and ad[1] the boost sound, so at
 		// least two sources are needed.
 		ad = GetComponents<AudioSource>();
-		difPitch = Mathf.Abs(0.5f);
+		difPitch = 0.5f;
 		ad[0].Play();
 		InvokeRepeating("SoundMaster", 0, 0.1f);
 	}

@@ -497,25 +497,25 @@ public class FunCarController : MonoBehaviour
                     CS.ad[2].Play();
                     if (transform.position.y > 20f)
                     {
-                        rbody.velocity = new Vector3(rbody.velocity.x, rbody.velocity.y , rbody.velocity.z) + transform.up * 40f;
+                        rbody.velocity = rbody.velocity + transform.up * 40f;
                         rbody.AddForce(Vector3.Normalize(transform.position - GameManager.Instance.Ball.transform.position) * -80, ForceMode.VelocityChange);
                         rbody.AddForce(Physics.gravity * rbody.mass * -1);
                     }
                     else if (Second_jump == true)
                     {
-                        float jp = Mathf.Lerp(0.6f, 1.9f, airTime);
-                        if (jp == 1.9f)
+                        float jumpPower = Mathf.Lerp(0.6f, 1.9f, airTime);
+                        if (jumpPower == 1.9f)
                         {
-                            rbody.velocity = new Vector3(rbody.velocity.x, rbody.velocity.y, rbody.velocity.z) + transform.up * 40f;
+                            rbody.velocity = rbody.velocity + transform.up * 40f;
                         }
                         else
                         {
-                            rbody.velocity = new Vector3(rbody.velocity.x, rbody.velocity.y, rbody.velocity.z) + transform.up * 20f;
+                            rbody.velocity = rbody.velocity + transform.up * 20f;
                         }
                     }
                     else
                     {
-                        rbody.velocity = new Vector3(rbody.velocity.x, rbody.velocity.y, rbody.velocity.z) + transform.up * 20f;
+                        rbody.velocity = rbody.velocity + transform.up * 20f;
                     }
                 }
             }

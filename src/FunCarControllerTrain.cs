@@ -644,27 +644,27 @@ public class FunCarControllerTrain : MonoBehaviour
                     // Above height 20 the jump is stronger and also pulls toward the ball.
                     if (transform.position.y > 20f)
                     {
-                        rbody.velocity = new Vector3(rbody.velocity.x, rbody.velocity.y , rbody.velocity.z) + transform.up * 40f;
+                        rbody.velocity = rbody.velocity + transform.up * 40f;
                         rbody.AddForce(Vector3.Normalize(transform.position - TrainingManager.Instance.Ball.transform.position) * -80, ForceMode.VelocityChange);
                         rbody.AddForce(Physics.gravity * rbody.mass * -1);
                     }
                     else if (Second_jump == true)
                     {
-                        // Lerp clamps its third argument, so jp reaches 1.9 only once airTime is 1
-                        // or more. Example: airTime 0.7 gives 1.51 and the smaller 20 push.
-                        float jp = Mathf.Lerp(0.6f, 1.9f, airTime);
-                        if (jp == 1.9f)
+                        // Lerp clamps its third argument, so jumpPower reaches 1.9 only once airTime
+                        // is 1 or more. Example: airTime 0.7 gives 1.51 and the smaller 20 push.
+                        float jumpPower = Mathf.Lerp(0.6f, 1.9f, airTime);
+                        if (jumpPower == 1.9f)
                         {
-                            rbody.velocity = new Vector3(rbody.velocity.x, rbody.velocity.y, rbody.velocity.z) + transform.up * 40f;
+                            rbody.velocity = rbody.velocity + transform.up * 40f;
                         }
                         else
                         {
-                            rbody.velocity = new Vector3(rbody.velocity.x, rbody.velocity.y, rbody.velocity.z) + transform.up * 20f;
+                            rbody.velocity = rbody.velocity + transform.up * 20f;
                         }
                     }
                     else
                     {
-                        rbody.velocity = new Vector3(rbody.velocity.x, rbody.velocity.y, rbody.velocity.z) + transform.up * 20f;
+                        rbody.velocity = rbody.velocity + transform.up * 20f;
                     }
                 }
             }

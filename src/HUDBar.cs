@@ -45,7 +45,7 @@ public class HUDBar : Photon.MonoBehaviour {
             Vector3 screenPosition = Camera.main.WorldToScreenPoint(pos);
             // The z value keeps the camera depth, and x and y are screen pixels for an overlay
             // canvas.
-            hudbar.transform.position = new Vector3(screenPosition.x, screenPosition.y, screenPosition.z);
+            hudbar.transform.position = screenPosition;
             hudbar.SetActive(true);
         } else {
             hudbar.SetActive(false);

@@ -608,7 +608,7 @@ public class TrainingManager : MonoBehaviour {
                 {
 
                     // Adds 10 along the car's local down direction to the current velocity.
-                    Car.GetComponent<Rigidbody>().velocity = new Vector3(Car.GetComponent<Rigidbody>().velocity.x, Car.GetComponent<Rigidbody>().velocity.y, Car.GetComponent<Rigidbody>().velocity.z) + -Car.GetComponent<Transform>().up * 10;
+                    Car.GetComponent<Rigidbody>().velocity = Car.GetComponent<Rigidbody>().velocity + -Car.GetComponent<Transform>().up * 10;
                     // Blocks repeats until yo clears it 0.2 s later.
                     forceone = true;
                     Car.GetComponent<ConstantForce>().relativeTorque = Vector3.zero;
@@ -644,7 +644,7 @@ public class TrainingManager : MonoBehaviour {
             if (Car.GetComponent<Rigidbody>().velocity.magnitude < 2 && forceone == false && tap == true)
             {
                 tap = false;
-                Car.GetComponent<Rigidbody>().velocity = new Vector3(Car.GetComponent<Rigidbody>().velocity.x, Car.GetComponent<Rigidbody>().velocity.y, Car.GetComponent<Rigidbody>().velocity.z) + -Car.GetComponent<Transform>().up * 10;
+                Car.GetComponent<Rigidbody>().velocity = Car.GetComponent<Rigidbody>().velocity + -Car.GetComponent<Transform>().up * 10;
                 forceone = true;
                 Car.GetComponent<ConstantForce>().relativeTorque = Vector3.zero;
                 Car.GetComponent<ConstantForce>().relativeTorque = new Vector3(0, 0, 50000);
