@@ -172,9 +172,9 @@ public class GoalPost : Photon.MonoBehaviour {
                 rig.AddExplosionForce(800000f, explosionPos, 500f);
             }
         }
-        StartCoroutine(GO());
+        StartCoroutine(Cheer());
     }
-    IEnumerator GO()
+    IEnumerator Cheer()
     {
         // Cheering starts 0.1 s after the goal sound.
         yield return new WaitForSeconds(0.1f);

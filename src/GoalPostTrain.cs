@@ -50,10 +50,10 @@ public class GoalPostTrain : Photon.MonoBehaviour
                 objectRigidBody.AddExplosionForce(800000f, explosionPos, 500f);
             }
         }
-        StartCoroutine(go());
+        StartCoroutine(Cheer());
     }
 
-    IEnumerator go()
+    IEnumerator Cheer()
     {
         // The crowd cheer starts 0.1 s after the goal sound.
         yield return new WaitForSeconds(0.1f);

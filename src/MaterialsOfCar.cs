@@ -76,10 +76,10 @@ public class MaterialsOfCar : MonoBehaviour
 	[PunRPC]
 	void Materialchange(int num,int k)
 	{
-		StartCoroutine (Changet (num,k));
+		StartCoroutine (ChangeTexture (num,k));
 	}
 	
-	IEnumerator Changet(int num,int k)
+	IEnumerator ChangeTexture(int num,int k)
 	{
 		if (System.IO.File.Exists(Application.persistentDataPath + "/Car"+ num +".jpg")) 
 		{

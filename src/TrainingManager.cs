@@ -609,11 +609,11 @@ public class TrainingManager : MonoBehaviour {
 
                     // Adds 10 along the car's local down direction to the current velocity.
                     Car.GetComponent<Rigidbody>().velocity = Car.GetComponent<Rigidbody>().velocity + -Car.GetComponent<Transform>().up * 10;
-                    // Blocks repeats until yo clears it 0.2 s later.
+                    // Blocks repeats until ReleaseFlip clears it 0.2 s later.
                     forceone = true;
                     Car.GetComponent<ConstantForce>().relativeTorque = Vector3.zero;
                     Car.GetComponent<ConstantForce>().relativeTorque = new Vector3(0, 0, 50000);
-                    StartCoroutine(yo());
+                    StartCoroutine(ReleaseFlip());
                 }
             }
         }
@@ -623,7 +623,7 @@ public class TrainingManager : MonoBehaviour {
     /// <summary>
     /// Clears forceone and re-arms tap 0.2 s after a flip-down.
     /// </summary>
-    IEnumerator yo()
+    IEnumerator ReleaseFlip()
     {
         yield return new WaitForSeconds(0.2f);
 
@@ -634,8 +634,8 @@ public class TrainingManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// On-screen version of the J flip-down. It also needs tap, which it clears until yo sets it
-    /// again.
+    /// On-screen version of the J flip-down. It also needs tap, which it clears until ReleaseFlip
+    /// sets it again.
     /// </summary>
     public void Flipdown()
     {
@@ -648,7 +648,7 @@ public class TrainingManager : MonoBehaviour {
                 forceone = true;
                 Car.GetComponent<ConstantForce>().relativeTorque = Vector3.zero;
                 Car.GetComponent<ConstantForce>().relativeTorque = new Vector3(0, 0, 50000);
-                StartCoroutine(yo());
+                StartCoroutine(ReleaseFlip());
             }
 
         }
