@@ -56,7 +56,7 @@ public class PlayMan : MonoBehaviour
     public string Achivement_car_1_Id = string.Empty;
     public string Achivement_car_last_Id = string.Empty;
     public string Achivement_car_all_Id = string.Empty;
-    bool ivoid;
+    bool logged;
 
     //Reports
     public const string ReportGoals = "start";
@@ -134,11 +134,11 @@ public class PlayMan : MonoBehaviour
         DontDestroyOnLoad(this.gameObject);
         if (Android)
         {
-            StartCoroutine(istart());
+            StartCoroutine(LoadWhenSignedIn());
         }
     }
 
-    IEnumerator istart()
+    IEnumerator LoadWhenSignedIn()
     {
         CustomLog("START ME", 1);
         yield return new WaitForSeconds(5);
@@ -168,7 +168,7 @@ public class PlayMan : MonoBehaviour
         }
     }
 
-    public void PlayGamesUtility(string id = "start", int Score = 0, int total = 0)
+    public void PlayGamesUtility(string id = ReportGoals, int Score = 0, int total = 0)
     {
         // Outside scene 0, or while in a room, reports are dropped when the user is not signed in.
         if (Application.loadedLevel != 0 && !Social.localUser.authenticated)
@@ -222,82 +222,82 @@ public class PlayMan : MonoBehaviour
                 {
                     if (Score > 0)
                     { 
-						Social.ReportScore(goals, Leaderboard_goals_Id, (bool success1) =>
+						Social.ReportScore(goals, Leaderboard_goals_Id, (bool success) =>
 					     {
-							// CustomLog always returns true. ivoid only lets the conditional stand
+							// CustomLog always returns true. logged only lets the conditional stand
 							// as a statement.
-							ivoid = success1 ? CustomLog("ledearboard score :: " + goals, 1) : CustomLog("ledearboard score  failed", 2);
+							logged = success ? CustomLog("ledearboard score :: " + goals, 1) : CustomLog("ledearboard score  failed", 2);
 						});
 
 
 						if (goals >= 1)
 						{
-							Social.ReportProgress(Achivement_goal_1_Id, 100.0f, (bool success1) =>
+							Social.ReportProgress(Achivement_goal_1_Id, 100.0f, (bool success) =>
 							{
-								ivoid = success1 ? CustomLog("score First", 1) : CustomLog("score First failed", 2);
+								logged = success ? CustomLog("score First", 1) : CustomLog("score First failed", 2);
 							});
 						}
 
 						if (goals >= 10)
 						{
-							Social.ReportProgress(Achivement_goal_10_Id, 100.0f, (bool success3) =>
+							Social.ReportProgress(Achivement_goal_10_Id, 100.0f, (bool success) =>
 							{
-								ivoid = success3 ? CustomLog("score 10", 1) : CustomLog("score 10 failed", 2);
+								logged = success ? CustomLog("score 10", 1) : CustomLog("score 10 failed", 2);
 							});
 						}
 
 						if (goals >= 25)
 						{
-							Social.ReportProgress(Achivement_goal_25_Id, 100.0f, (bool success3) =>
+							Social.ReportProgress(Achivement_goal_25_Id, 100.0f, (bool success) =>
 							{
-								ivoid = success3 ? CustomLog("score 25", 1) : CustomLog("score 25 failed", 2);
+								logged = success ? CustomLog("score 25", 1) : CustomLog("score 25 failed", 2);
 							});
 						}
 
 						if (goals >= 50)
 						{
-							Social.ReportProgress(Achivement_goal_50_Id, 100.0f, (bool success3) =>
+							Social.ReportProgress(Achivement_goal_50_Id, 100.0f, (bool success) =>
 							{
-								ivoid = success3 ? CustomLog("score 50", 1) : CustomLog("score 50 failed", 2);
+								logged = success ? CustomLog("score 50", 1) : CustomLog("score 50 failed", 2);
 							});
 						}
 
 						if (goals >= 100)
 						{
-							Social.ReportProgress(Achivement_goal_100_Id, 100.0f, (bool success3) =>
+							Social.ReportProgress(Achivement_goal_100_Id, 100.0f, (bool success) =>
 							{
-								ivoid = success3 ? CustomLog("score 100", 1) : CustomLog("score 100 failed", 2);
+								logged = success ? CustomLog("score 100", 1) : CustomLog("score 100 failed", 2);
 							});
 						}
 
 						if (goals >= 250)
 						{
-							Social.ReportProgress(Achivement_goal_250_Id, 100.0f, (bool success3) =>
+							Social.ReportProgress(Achivement_goal_250_Id, 100.0f, (bool success) =>
 							{
-								ivoid = success3 ? CustomLog("score 250", 1) : CustomLog("score 250 failed", 2);
+								logged = success ? CustomLog("score 250", 1) : CustomLog("score 250 failed", 2);
 							});
 						}
 
 						if (goals >= 500)
 						{
-							Social.ReportProgress(Achivement_goal_500_Id, 100.0f, (bool success3) =>
+							Social.ReportProgress(Achivement_goal_500_Id, 100.0f, (bool success) =>
 							{
-								ivoid = success3 ? CustomLog("score 500", 1) : CustomLog("score 500 failed", 2);
+								logged = success ? CustomLog("score 500", 1) : CustomLog("score 500 failed", 2);
 							});
 						}
 
 						if (goals >= 1000)
 						{
-							Social.ReportProgress(Achivement_goal_1000_Id, 100.0f, (bool success3) =>
+							Social.ReportProgress(Achivement_goal_1000_Id, 100.0f, (bool success) =>
 							{
-								ivoid = success3 ? CustomLog("score 1000", 1) : CustomLog("score 1000 failed", 2);
+								logged = success ? CustomLog("score 1000", 1) : CustomLog("score 1000 failed", 2);
 							});
 						}
 						if (goals >= 2500)
 						{
-							Social.ReportProgress(Achivement_goal_2500_Id, 100.0f, (bool success3) =>
+							Social.ReportProgress(Achivement_goal_2500_Id, 100.0f, (bool success) =>
 							{
-								ivoid = success3 ? CustomLog("score 2500", 1) : CustomLog("score 2500 failed", 2);
+								logged = success ? CustomLog("score 2500", 1) : CustomLog("score 2500 failed", 2);
 							});
 						}
                     }
@@ -310,45 +310,45 @@ public class PlayMan : MonoBehaviour
 				// or more.
 				if (Score == 0)
 				{
-					Social.ReportProgress(Achivement_mvp_1_Id, 100.0f, (bool success3) =>
+					Social.ReportProgress(Achivement_mvp_1_Id, 100.0f, (bool success) =>
 					{
-						ivoid = success3 ? CustomLog("best player award", 1) : CustomLog("best player award failed!", 2);
+						logged = success ? CustomLog("best player award", 1) : CustomLog("best player award failed!", 2);
 					});
 				}
 				if (Score >= 25)
 				{
-					Social.ReportProgress(Achivement_mvp_25_Id, 100.0f, (bool success3) =>
+					Social.ReportProgress(Achivement_mvp_25_Id, 100.0f, (bool success) =>
 					{
-						ivoid = success3 ? CustomLog("best player award", 1) : CustomLog("best player award failed!", 2);
+						logged = success ? CustomLog("best player award", 1) : CustomLog("best player award failed!", 2);
 					});
 				}
 				if (Score >= 50)
 				{
-					Social.ReportProgress(Achivement_mvp_50_Id, 100.0f, (bool success3) =>
+					Social.ReportProgress(Achivement_mvp_50_Id, 100.0f, (bool success) =>
 					{
-						ivoid = success3 ? CustomLog("best player award", 1) : CustomLog("best player award failed!", 2);
+						logged = success ? CustomLog("best player award", 1) : CustomLog("best player award failed!", 2);
 					});
 				}
 				if (Score >= 100)
 				{
-					Social.ReportProgress(Achivement_mvp_100_Id, 100.0f, (bool success3) =>
+					Social.ReportProgress(Achivement_mvp_100_Id, 100.0f, (bool success) =>
 					{
-						ivoid = success3 ? CustomLog("best player award", 1) : CustomLog("best player award failed!", 2);
+						logged = success ? CustomLog("best player award", 1) : CustomLog("best player award failed!", 2);
 					});
 				}
 				if (Score >= 500)
 				{
-					Social.ReportProgress(Achivement_mvp_500_Id, 100.0f, (bool success3) =>
+					Social.ReportProgress(Achivement_mvp_500_Id, 100.0f, (bool success) =>
 					{
-						ivoid = success3 ? CustomLog("best player award", 1) : CustomLog("best player award failed!", 2);
+						logged = success ? CustomLog("best player award", 1) : CustomLog("best player award failed!", 2);
 					});
 				}
 			}
 			else if (id == ReportMostMvp)
 			{
-				Social.ReportScore((long)Score, Leaderboard_mvp_Id, (bool success1) =>
+				Social.ReportScore(Score, Leaderboard_mvp_Id, (bool success) =>
 				{
-					ivoid = success1 ? CustomLog("ledearboard score :: " + Score, 1) : CustomLog("ledearboard score  failed", 2);
+					logged = success ? CustomLog("ledearboard score :: " + Score, 1) : CustomLog("ledearboard score  failed", 2);
 				});
 			}
 			else if (id == ReportCars)
@@ -356,26 +356,26 @@ public class PlayMan : MonoBehaviour
 
 				if (Score >0)
 				{
-					Social.ReportProgress(Achivement_car_1_Id, 100.0f, (bool success3) =>
+					Social.ReportProgress(Achivement_car_1_Id, 100.0f, (bool success) =>
 					{
-						ivoid = success3 ? CustomLog("Buy A Car", 1) : CustomLog("Buy A Car Error!", 2);
+						logged = success ? CustomLog("Buy A Car", 1) : CustomLog("Buy A Car Error!", 2);
 					});
 				}
 				// The last-car achievement needs a Score of exactly 100.
 				if (Score == 100)
 				{
-					Social.ReportProgress(Achivement_car_last_Id, 100.0f, (bool success3) =>
+					Social.ReportProgress(Achivement_car_last_Id, 100.0f, (bool success) =>
 					{
-						ivoid = success3 ? CustomLog("Buy A last Car", 1) : CustomLog("Buy A last Car Error", 2);
+						logged = success ? CustomLog("Buy A last Car", 1) : CustomLog("Buy A last Car Error", 2);
 					});
 				}
 
 				// The all-cars achievement needs Score equal to total, and more than one car.
 				if (Score == total && Score>1)
 				{
-					Social.ReportProgress(Achivement_car_all_Id, 100.0f, (bool success3) =>
+					Social.ReportProgress(Achivement_car_all_Id, 100.0f, (bool success) =>
 					{
-						ivoid = success3 ? CustomLog("Buy A last Car", 1) : CustomLog("Buy A last Car Error", 2);
+						logged = success ? CustomLog("Buy A last Car", 1) : CustomLog("Buy A last Car Error", 2);
 					});
 				}
 			}
@@ -384,23 +384,23 @@ public class PlayMan : MonoBehaviour
 
 
 
-	public  void playgames (string a) {
+	public  void playgames (string request) {
 		print ("Viking " + AndroidHelper.GetCurrentApplicationSignature ());
 		if (Social.localUser.authenticated)
 		{
-			if (a == "leader")
+			if (request == "leader")
 			{
 				Social.ShowLeaderboardUI ();
 			}
-			else if (a == "achive")
+			else if (request == "achive")
 			{
 				Social.ShowAchievementsUI ();
 			}
-			else if (a == "save")
+			else if (request == "save")
 			{
 				savegame ();
 			}
-			else if (a == "load")
+			else if (request == "load")
 			{
                 GPG_CloudSaveSystem.Instance.showUI();
 			}
@@ -472,6 +472,5 @@ public void loadgame()
 		// Cloud data overwrites local GameData as received, and the game is then reloaded from it.
 		PlayerPrefs.SetString("GameData", CloudData);
         NetworkManager.Instance.ReLoadGame();
-        return;
 	}
 }
