@@ -43,15 +43,15 @@ public class MainMenuMaterialofcar : MonoBehaviour {
 	}
 	IEnumerator Load()
 	{
-		int k = int.Parse (gameObject.name);
+		int carIndex = int.Parse (gameObject.name);
 
-		if(k==1)
-			k=0;
+		if(carIndex==1)
+			carIndex=0;
 
 		else
-			k -= 2;
+			carIndex -= 2;
 
-		string previosVal = PlayerPrefs.GetString("Car"+(k+1)+"LastSelectedMaterial");
+		string previosVal = PlayerPrefs.GetString("Car"+(carIndex+1)+"LastSelectedMaterial");
 		print("Texture Loaded\t"+previosVal);
 		string str=null;
 		if (string.IsNullOrEmpty(previosVal))
@@ -60,41 +60,41 @@ public class MainMenuMaterialofcar : MonoBehaviour {
 		}
 		else
 		{
-			str=AesEncryptor.Decrypt(previosVal).ToString();
+			str=AesEncryptor.Decrypt(previosVal);
 			
 		}
 
 		if (str=="0")
 		{
-			if(k==0)
+			if(carIndex==0)
 				str="1";
 			
-			else if(k==1)
+			else if(carIndex==1)
 				str="6";
 			
-			else if(k==2)
+			else if(carIndex==2)
 				str="11";
 			
-			else if(k==3)
+			else if(carIndex==3)
 				str="16";
 			
-			else if(k==4)
+			else if(carIndex==4)
 				str="21";
 			
-			else if(k==5)
+			else if(carIndex==5)
 				str="26";
 			
-			else if(k==6)
+			else if(carIndex==6)
 				str="31";
 			
-			else if(k==7)
+			else if(carIndex==7)
 				str="36";
 
-			else if(k==8)
+			else if(carIndex==8)
 				str="41";
 		}
 
-		if (k == 0) 
+		if (carIndex == 0) 
 		{
 			if (File.Exists (Application.persistentDataPath + "/Car" + str + ".jpg")) {
 
@@ -106,9 +106,9 @@ public class MainMenuMaterialofcar : MonoBehaviour {
 				
 				if (www.isDone) {
 					
-					Texture2D Textures = new Texture2D (1024, 1024);
+					Texture2D texture = new Texture2D (1024, 1024);
 					
-					www.LoadImageIntoTexture (Textures);
+					www.LoadImageIntoTexture (texture);
 					www.Dispose();
 					GC.Collect();
 					
@@ -117,14 +117,14 @@ public class MainMenuMaterialofcar : MonoBehaviour {
 					Destroy(mats[0].mainTexture);
 					GC.Collect();
 					
-					mats [1].mainTexture = Textures;
-					mats [0].mainTexture = Textures;
+					mats [1].mainTexture = texture;
+					mats [0].mainTexture = texture;
 					
 					
 					gameObject.transform.GetChild (0).GetComponent<MeshRenderer> ().sharedMaterials = mats;
 					
 					Destroy(gameObject.transform.GetChild (1).GetComponent<MeshRenderer> ().sharedMaterial.mainTexture);
-					gameObject.transform.GetChild (1).GetComponent<MeshRenderer> ().sharedMaterial.mainTexture = Textures;
+					gameObject.transform.GetChild (1).GetComponent<MeshRenderer> ().sharedMaterial.mainTexture = texture;
 					GC.Collect();
 					
 				}
@@ -143,9 +143,9 @@ public class MainMenuMaterialofcar : MonoBehaviour {
 				
 				if (www.isDone) {
 					
-					Texture2D Textures = new Texture2D (1024, 1024);
+					Texture2D texture = new Texture2D (1024, 1024);
 					
-					www.LoadImageIntoTexture (Textures);
+					www.LoadImageIntoTexture (texture);
 					www.Dispose();
 					GC.Collect();
 					
@@ -155,14 +155,14 @@ public class MainMenuMaterialofcar : MonoBehaviour {
 					Destroy(mats[1].mainTexture);
 					GC.Collect();
 					
-					mats [0].mainTexture = Textures;
+					mats [0].mainTexture = texture;
 					
-					mats [1].mainTexture = Textures;
+					mats [1].mainTexture = texture;
 					
 					gameObject.transform.GetChild (0).GetComponent<MeshRenderer> ().sharedMaterials = mats;
 
 				    Destroy(gameObject.transform.GetChild (1).GetComponent<MeshRenderer> ().sharedMaterial.mainTexture);
-					gameObject.transform.GetChild (1).GetComponent<MeshRenderer> ().sharedMaterial.mainTexture = Textures;
+					gameObject.transform.GetChild (1).GetComponent<MeshRenderer> ().sharedMaterial.mainTexture = texture;
 					GC.Collect();
 					
 				}
@@ -204,16 +204,16 @@ public class MainMenuMaterialofcar : MonoBehaviour {
 		}
 	}
 
-	public void Changecolorbosster(int y)
+	public void Changecolorbosster(int selectedMaterial)
 	{
 		for (int i = 0; i < smallBoostParical.Length; i++) 
 		{
-			smallBoostParical [i].startColor = transform.parent.GetComponent<BoosterColors>().Boostercolors[y];
+			smallBoostParical [i].startColor = transform.parent.GetComponent<BoosterColors>().Boostercolors[selectedMaterial];
 		}
 		
 		for (int j = 0; j < BigBosstparticle.Length; j++) 
 		{
-			BigBosstparticle [j].startColor = transform.parent.GetComponent<BoosterColors>().Boostercolors[y];
+			BigBosstparticle [j].startColor = transform.parent.GetComponent<BoosterColors>().Boostercolors[selectedMaterial];
 		}
 	}
 

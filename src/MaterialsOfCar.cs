@@ -36,50 +36,50 @@ public class MaterialsOfCar : MonoBehaviour
 		{
 			int Selected = int.Parse(PhotonNetwork.player.SelectedTextureOfTheCar);
 			
-			int teamNumber = int.Parse (GameManager.Instance.splitArray[1].ToString());
+			int carNumber = int.Parse (GameManager.Instance.splitArray[1]);
 
-			int Selectedd = 0;
+			int placeInCar = 0;
 
-			if(teamNumber==0)
-				Selectedd = Selected - 1;
+			if(carNumber==0)
+				placeInCar = Selected - 1;
 
-			else if(teamNumber==1)
-				Selectedd = Selected - 6;
+			else if(carNumber==1)
+				placeInCar = Selected - 6;
 
-			else if(teamNumber==2)
-				Selectedd = Selected - 11;
+			else if(carNumber==2)
+				placeInCar = Selected - 11;
 
-			else if(teamNumber==3)
-				Selectedd = Selected - 16;
+			else if(carNumber==3)
+				placeInCar = Selected - 16;
 
-			else if(teamNumber==4)
-				Selectedd = Selected - 21;
+			else if(carNumber==4)
+				placeInCar = Selected - 21;
 
-			else if(teamNumber==5)
-				Selectedd = Selected - 26;
+			else if(carNumber==5)
+				placeInCar = Selected - 26;
 
-			else if(teamNumber==6)
-				Selectedd = Selected - 31;
+			else if(carNumber==6)
+				placeInCar = Selected - 31;
 
-			else if(teamNumber==7)
-				Selectedd = Selected - 36;
+			else if(carNumber==7)
+				placeInCar = Selected - 36;
 
-			else if(teamNumber==8)
-				Selectedd = Selected - 41;
+			else if(carNumber==8)
+				placeInCar = Selected - 41;
 			
-			GetComponent<PhotonView>().RPC("Materialchange", PhotonTargets.All,Selected,Selectedd);
+			GetComponent<PhotonView>().RPC("Materialchange", PhotonTargets.All,Selected,placeInCar);
 			GC.Collect ();
 			
 		}
 	}
 	
 	[PunRPC]
-	void Materialchange(int num,int k)
+	void Materialchange(int num,int place)
 	{
-		StartCoroutine (ChangeTexture (num,k));
+		StartCoroutine (ChangeTexture (num,place));
 	}
 	
-	IEnumerator ChangeTexture(int num,int k)
+	IEnumerator ChangeTexture(int num,int place)
 	{
 		if (System.IO.File.Exists(Application.persistentDataPath + "/Car"+ num +".jpg")) 
 		{
@@ -88,38 +88,38 @@ public class MaterialsOfCar : MonoBehaviour
 
 			yield return www;
 
-			if (www.size >= FindObjectOfType<CarTextureSize> ().GetComponent<CarTextureSize> ().TextureSize [num])
+			if (www.size >= FindObjectOfType<CarTextureSize> ().TextureSize [num])
 			{
 				if (www.isDone) 
 				{
 				
-					Texture2D Textures = new Texture2D (1024, 1024);
-					www.LoadImageIntoTexture (Textures);
+					Texture2D texture = new Texture2D (1024, 1024);
+					www.LoadImageIntoTexture (texture);
 					www.Dispose();
 					GC.Collect();
 					Destroy (loadedTexture);
-					loadedTexture = Textures;
+					loadedTexture = texture;
 					
 					Material[] mats = CarBodyRender.materials;
 					
-					mats [0].mainTexture = Textures;
-					mats [1].mainTexture = Textures;
+					mats [0].mainTexture = texture;
+					mats [1].mainTexture = texture;
 					
 					CarBodyRender.materials = mats;
 					
 					Material mat =  Wheels[0].material;
-					mat.mainTexture = Textures;
+					mat.mainTexture = texture;
 					
 					for (int i = 0; i < Wheels.Length; i++) 
 					{
 						Wheels [i].material = mat;
 					}
 					
-					if (k >= 0 & k < 5) 
+					if (place >= 0 & place < 5) 
 					{
 						for (int j = 0; j < Partical.Length; j++) 
 						{
-							Partical [j].startColor = BoosterColor [k];
+							Partical [j].startColor = BoosterColor [place];
 						}
 					} 
 					else 

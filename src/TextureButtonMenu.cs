@@ -82,7 +82,7 @@ public class TextureButtonMenu : MonoBehaviour
 		}
 		else
 		{
-			num = int.Parse(AesEncryptor.Decrypt(previosVal).ToString());
+			num = int.Parse(AesEncryptor.Decrypt(previosVal));
 			
 		}
 		
