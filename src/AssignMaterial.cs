@@ -28,9 +28,7 @@ public class AssignMaterial : MonoBehaviour {
 		if (www.isDone)
 		{
 
-			Texture2D textImage;
-			textImage = www.texture;
-			CarMaterials[imgNum].mainTexture = textImage;
+			CarMaterials[imgNum].mainTexture = www.texture;
 			imgNum++;
 			Stats.text = "" + imgNum + "/" + Slider.maxValue;
 			Slider.value = imgNum;

@@ -73,13 +73,12 @@ public class Decoration : MonoBehaviour {
 
     void GlowObjects()
     {
-        int I = Current_Glow_ID + 1;
+        int nextId = Current_Glow_ID + 1;
         // An ID of 5 resets arrows 0 to 4 in every array, so each array needs at least five
         // entries. IDs 4 down to 0 raise that index only, so arrows light up one at a time from
         // index 4 to index 0 and stay up until the next reset.
-        if (I > 5)
+        if (nextId > 5)
         {
-            I = 0;
             for (int i = 0; i < 5; i++)
             {
                 resetobj(Orange_arrow_group_1[i]); resetobj(Orange_arrow_group_2[i]); resetobj(Orange_arrow_group_3[i]);

@@ -42,9 +42,7 @@ public class DevloperStats : MonoBehaviour {
 
         int number = 0;
 
-        List<RoomInfo> rooms = new List<RoomInfo>();
-
-        rooms = new List<RoomInfo>(PhotonNetwork.GetRoomList());
+        List<RoomInfo> rooms = new List<RoomInfo>(PhotonNetwork.GetRoomList());
 
         int Custom = 0, Quick = 0;
         foreach (RoomInfo tempRoom in rooms)
@@ -53,9 +51,9 @@ public class DevloperStats : MonoBehaviour {
             string type = string.Empty;
             if (tempRoom.name.Length > 3)
             {
-                string s = tempRoom.name.Substring(tempRoom.name.Length - 2);
-                int ttpp = 0;
-                if (Int32.TryParse(s, out ttpp))
+                string suffix = tempRoom.name.Substring(tempRoom.name.Length - 2);
+                int suffixNumber = 0;
+                if (Int32.TryParse(suffix, out suffixNumber))
                 {
                     type = "Q";
                     Quick++;
@@ -87,7 +85,7 @@ public class DevloperStats : MonoBehaviour {
         string path = Application.dataPath + "/roomLog_" + PhotonNetwork.ServerTimestamp + ".txt";
         File.WriteAllText(path, data);
 
-        print(string.Empty + data);
+        print(data);
     }
     public void playerdatalog() {
         int toballs = 0;

@@ -170,8 +170,7 @@ public class GPG_CloudSaveSystem
 
     string FromBytes(byte[] bytes)
     {
-        string s = Encoding.UTF8.GetString(bytes);
-        return s;
+        return Encoding.UTF8.GetString(bytes);
 
     }
 

@@ -31,10 +31,10 @@ public class NetworkPlayer : Photon.MonoBehaviour {
             Destroy(GetComponent<ConstantForce>());
             Destroy(GetComponent<FunCarController>());
             Destroy(GetComponent<CarSound>());
-            AudioSource[] temp = GetComponents<AudioSource>();
-            foreach (AudioSource i in temp)
+            AudioSource[] sources = GetComponents<AudioSource>();
+            foreach (AudioSource source in sources)
             {
-                Destroy(i);
+                Destroy(source);
             }
             gameObject.name = photonView.owner.name + photonView.owner.ID;
 

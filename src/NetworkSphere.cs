@@ -53,9 +53,9 @@ public class NetworkSphere : Photon.MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         print("Weight Values" + int.Parse(PhotonNetwork.room.customProperties["ballweight"].ToString()));
-        int temp = int.Parse(PhotonNetwork.room.customProperties["ballweight"].ToString());
+        int weightIndex = int.Parse(PhotonNetwork.room.customProperties["ballweight"].ToString());
         // "ballweight" must parse to 0..3; any other value throws here.
-        rgb.mass = BallWeightValues[temp];
+        rgb.mass = BallWeightValues[weightIndex];
         InvokeRepeating("LightEffect", 0.0f, 0.5f);
         GameObject project = Instantiate<GameObject>(projection, transform.position, projection.transform.rotation);
         project.GetComponent<Projection>().target = this.transform;

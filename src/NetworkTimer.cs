@@ -82,38 +82,38 @@ public class NetworkTimer : Photon.MonoBehaviour {
                 if (Seconds == 10)
                 {
                     // An unset or unlisted language shows no ten-second warning.
-                    string temp = PlayerPrefs.GetString("SLanguageL");
-                    if (temp == "EN")
+                    string lang = PlayerPrefs.GetString("SLanguageL");
+                    if (lang == "EN")
                     {
                         GameManager.Instance.GenerateNotification("10 Seconds Left!"+ team.ToString(), 2f);
                     }
-                    else if (temp == "ES")
+                    else if (lang == "ES")
                     {
                         GameManager.Instance.GenerateNotification("10 segundos a la izquierda!"+ team.ToString(), 2f);
                     }
-                    else if (temp == "FR")
+                    else if (lang == "FR")
                     {
                         GameManager.Instance.GenerateNotification("10 secondes à gauche!" + team.ToString(), 2f);
                     }
-                    else if (temp == "PR")
+                    else if (lang == "PR")
                     {
                         GameManager.Instance.GenerateNotification("10 Segundos à esquerda!" + team.ToString(), 2f);
                     }
-                    else if (temp == "DU")
+                    else if (lang == "DU")
                     {
                         GameManager.Instance.GenerateNotification("10 Seconden over!" + team.ToString(), 2f);
                     }
-                    else if (temp == "IT")
+                    else if (lang == "IT")
                     {
                         GameManager.Instance.GenerateNotification("10 Secondi a sinistra!" + team.ToString(), 2f);
                     }
                 }
                 if (PhotonNetwork.isMasterClient)
                 {
-                    ExitGames.Client.Photon.Hashtable CustomGameMode = new ExitGames.Client.Photon.Hashtable();
-                    CustomGameMode.Add("status", minuteText.text + ":" + secondText.text);
+                    ExitGames.Client.Photon.Hashtable roomStatus = new ExitGames.Client.Photon.Hashtable();
+                    roomStatus.Add("status", minuteText.text + ":" + secondText.text);
                     // Publishes the clock as the room's status, for example "4:05".
-                    PhotonNetwork.room.SetCustomProperties(CustomGameMode, null, false);
+                    PhotonNetwork.room.SetCustomProperties(roomStatus, null, false);
                 }
             }
             else
@@ -138,28 +138,28 @@ public class NetworkTimer : Photon.MonoBehaviour {
         // Left!".
         if (s != 0)
         {
-            string temp = PlayerPrefs.GetString("SLanguageL");
-            if (temp == "EN")
+            string lang = PlayerPrefs.GetString("SLanguageL");
+            if (lang == "EN")
             {
                 GameManager.Instance.GenerateNotification((Seconds / 60) + " Minute Left!" + team.ToString(), 2f);
             }
-            else if (temp == "ES")
+            else if (lang == "ES")
             {
                  GameManager.Instance.GenerateNotification((Seconds / 60) + " Minuto a la izquierda!" + team.ToString(), 2f);
             }
-            else if (temp == "FR")
+            else if (lang == "FR")
             {
 	            GameManager.Instance.GenerateNotification((Seconds / 60) + " Minute gauche!" + team.ToString(), 2f);
             }
-            else if (temp == "PR")
+            else if (lang == "PR")
             {
 	            GameManager.Instance.GenerateNotification((Seconds / 60) + " Minuto esquerda!" + team.ToString(), 2f);
             }
-            else if (temp == "DU")
+            else if (lang == "DU")
             {
 	            GameManager.Instance.GenerateNotification((Seconds / 60) + " Minuut links!" + team.ToString(), 2f);
             }
-            else if (temp == "IT")
+            else if (lang == "IT")
             {
 	            GameManager.Instance.GenerateNotification((Seconds / 60) + " Sinistra Minuto!" + team.ToString(), 2f);
             }

@@ -38,8 +38,7 @@ public class Ping : Photon.MonoBehaviour {
                 PhotonNetwork.player.SetCustomProperties(playerPing, null, false);
                 if (PhotonNetwork.inRoom && PhotonNetwork.isMasterClient)
                 {
-                    List<PhotonPlayer> players = new List<PhotonPlayer>();
-                    players = new List<PhotonPlayer>(PhotonNetwork.playerList);
+                    List<PhotonPlayer> players = new List<PhotonPlayer>(PhotonNetwork.playerList);
                     // A sum left by a second whose parse threw is not carried on.
                     roomPing = 0;
                     foreach (PhotonPlayer i in players)
@@ -50,9 +49,9 @@ public class Ping : Photon.MonoBehaviour {
                     }
                     // Integer average: pings of 40, 55 and 60 give 51.
                     roomPing /= players.Count;
-                    ExitGames.Client.Photon.Hashtable roomPingg = new ExitGames.Client.Photon.Hashtable();
-                    roomPingg.Add("ping", roomPing);
-                    PhotonNetwork.room.SetCustomProperties(roomPingg, null, false);
+                    ExitGames.Client.Photon.Hashtable roomPingProperty = new ExitGames.Client.Photon.Hashtable();
+                    roomPingProperty.Add("ping", roomPing);
+                    PhotonNetwork.room.SetCustomProperties(roomPingProperty, null, false);
                     roomPing = 0;
                 }
             }

@@ -189,9 +189,9 @@ public class imageDownloader : MonoBehaviour {
         }
     }
 
-    private void ErrorMsg(bool g)
+    private void ErrorMsg(bool show)
     {
-        ErrormsgWindow.SetActive(g);
+        ErrormsgWindow.SetActive(show);
     }
 
     /// <summary>
@@ -213,7 +213,7 @@ public class imageDownloader : MonoBehaviour {
     {
         int count = 0;
         string dir = Application.persistentDataPath;
-        DirectoryInfo dirinfo = new DirectoryInfo(dir + "");
+        DirectoryInfo dirinfo = new DirectoryInfo(dir);
         // GetFiles is not recursive. Every .jpg in the folder is counted, in any letter case, not
         // only Car files.
         FileInfo[] fileinfo = dirinfo.GetFiles();
